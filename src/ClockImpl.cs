@@ -1,0 +1,36 @@
+using UnityEngine;
+using Script;
+public class ClockImpl : NodeImpl
+{
+    public override void Begin()
+    {
+        scriptNode = new ClockNode();
+
+        string[] inputNames = null;
+        ConnectorTypes[] inputConnectors = null;
+        ConnectorTypes outputConnector = ConnectorTypes.Bool;
+
+        Init(inputNames, inputConnectors, outputConnector);
+    }
+}
+
+public class ClockNode : Node
+{
+    public ClockNode()
+    {
+        name = "clock";
+    }
+
+    /// <summary>
+    /// Square wave with a one second period: false for the first half of each second, true for the
+    /// second.
+    /// </summary>
+    protected override object Impl()
+    {
+        float timefloat = Time.time;
+        float frac = timefloat - Mathf.Floor(timefloat);
+        result = frac > 0.5f;
+
+        return 0;
+    }
+}
