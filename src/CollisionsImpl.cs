@@ -27,7 +27,7 @@ public class CollisionsNode : Node
         Transform tr = GetArg<Transform>(0);
         if (tr != null && tr.GetComponent<OnCollisionInfo>() != null)
         {
-            result = tr.GetComponent<OnCollisionInfo>().Count;
+            result = (float)tr.GetComponent<OnCollisionInfo>().Count;
         }
         else
         {

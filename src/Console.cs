@@ -71,9 +71,6 @@ public class Console : MonoBehaviour
         if (mEnabled)
         {
             string inputString = Input.inputString;
-			// The typed input is replaced with an empty string here, so none of the editing
-			// branches below run while this assignment stays.
-			inputString = string.Empty;
 
             if (inputString.Length > 0)
                 mCursorTime = 0; // if user types, restart timer for fade, etc

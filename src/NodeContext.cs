@@ -286,9 +286,12 @@ public class NodeContext : MonoBehaviour
 
     }
 
+    // Writes the file that GetFileReader reads back through Resources.Load.
     private TextWriter GetFileWriter(string file)
     {
-        return null;
+        string path = Application.dataPath + "/Resources/" + file + ".txt";
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        return new StreamWriter(path);
     }
 
     private TextReader GetFileReader(string file)

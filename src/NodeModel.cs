@@ -42,9 +42,9 @@ public class NodeModel : MonoBehaviour
 		string ToOneDecimalPlace(string val)
 		{
 			float value = float.Parse(val, CultureInfo.InvariantCulture);
-			// Only values with a positive fractional part get one decimal; 2.46 shows as 2.5,
-			// while 3 and negative values use the plain form.
-			if(value - (int)value > 0)
+			// Values with a fractional part get one decimal; 2.46 shows as 2.5 and -2.46 as
+			// -2.5, while 3 uses the plain form.
+			if(value != (int)value)
 			{
 				return value.ToString("0.0", CultureInfo.InvariantCulture);
 			}

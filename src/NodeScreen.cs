@@ -98,7 +98,7 @@ public class NodeScreen : RayGameObject
 	
 	List<KeyValuePair<Renderer, int>> itemList = new List<KeyValuePair<Renderer, int>>();
 
-	public void AddItem(Renderer item, int id)
+	public void AddItem(Renderer item, int id = NodeObjectType.Node)
 	{
 		SetMaterial(item, id, aabb);
 		itemList.Add(new KeyValuePair<Renderer, int>(item, id));

@@ -309,9 +309,9 @@ public class PlayerMovement : MonoBehaviour
         {
             Parent = collision.transform;
             onGround = true;
-            // The safe-ground point is recorded only when the contact count is exactly 20 and the
-            // surface has no ProgrammableValues, and it uses the pre-step position.
-            if (collision.contacts.Length == 20 && Parent.GetComponent<ProgrammableValues>() == null)
+            // The safe-ground point is recorded only when the surface has no ProgrammableValues,
+            // and it uses the pre-step position.
+            if (Parent.GetComponent<ProgrammableValues>() == null)
             {
                 lastGroundedPosition = lastFramePosition;
                 lastGroundedRotation = headTransform.localEulerAngles;

@@ -15,7 +15,7 @@ public class PulseNode : Script.Node
     public PulseNode() { name = "pulse"; }
     protected override object Impl()
     {
-        result = 0;
+        result = 0f;
         // Adds one fixed time step per run. Outputs 1 once a second has built up, then starts
         // counting again.
         delay += Time.fixedDeltaTime;
