@@ -28,6 +28,9 @@ public class GameManager : MonoBehaviour
 	{
 		Spawn = FindObjectOfType<PlayerSpawn>();
 		Spawn.Spawn();
+		// The inventory woke with the rig so that IDEModel can fill it; it shows only while a
+		// screen is open.
+		IDEModel.Instance.Active = false;
 
 		menu = new GameMenuList();
 		MainCamera.Instance.View.GetComponent<PreCull>().PreCullEvt += menu.PreCull;
