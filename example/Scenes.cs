@@ -176,6 +176,8 @@ public static class Scenes
 			rig.AddComponent<OVRCameraController>();
 		GameObject view = Make("View", rig.transform, Vector3.zero, typeof(Camera), typeof(GlitchEffect), typeof(FadeOut));
 		view.tag = "MainCamera";
+		// The pause menu is drawn 0.2 in front of the view, so the view's near plane is closer.
+		view.camera.nearClipPlane = 0.01f;
 		view.GetComponent<GlitchEffect>().enabled = false;
 		view.GetComponent<FadeOut>().enabled = false;
 		GameObject left = Make("CameraLeft", rig.transform, new Vector3(-0.032f, 0, 0), typeof(Camera), typeof(FadeOut));
