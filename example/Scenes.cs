@@ -71,7 +71,7 @@ public static class Scenes
 	static void Assets()
 	{
 		foreach (string name in "glitch_mat glitch_alpha_mat tile_line_mat line_mat inv_highlight_mat inv_node_mat inv_font_mat portal_mat portal_off_mat".Split(' '))
-			Resources.Register(name, new Material((Shader)null));
+			Resources.Register(name, new Material((Shader)null) { name = name });
 		for (int i = 0; i < 15; i++)
 			Resources.Register("glitch_img" + i.ToString("00"), new Texture2D(1, 1));
 		Resources.Register("quit_text_bg", new Texture2D(1, 1));

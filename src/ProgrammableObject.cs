@@ -76,7 +76,8 @@ public class ProgrammableObject : RayGameObject
                 values.TargetPosition = values.InitialPosition;
             }
             values.TargetScale = values.InitialScale;
-            this.collider.isTrigger = values.InitiallyATrigger;
+            // The target too, or the next PostExecution would set the program's trigger state again.
+            this.collider.isTrigger = values.TargetTrigger = values.InitiallyATrigger;
             gameObject.tag = "Untagged";
             Active = false;
         }
