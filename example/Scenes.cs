@@ -84,8 +84,11 @@ public static class Scenes
 
 	static void Prefabs()
 	{
-		// The GUI node that each function builds on a node screen.
+		// The GUI node that each function builds on a node screen. Its box is a little thick, so that
+		// the view ray picks the node rather than the screen's quad that it lies on.
 		GameObject node = Prim(PrimitiveType.Quad, "Node", null, Vector3.zero, Vector3.one, typeof(NodeModel), typeof(NodeView), typeof(NodeController));
+		UnityEngine.Object.DestroyImmediate(node.collider);
+		node.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.02f);
 		node.collider.isTrigger = true;
 		Text("Text", node.transform, new Vector3(0, 0, -0.01f), "", 0.05f);
 		Make("Lock", node.transform, new Vector3(0.4f, 0.4f, -0.01f), Visual).transform.localScale = Vector3.one * 0.2f;

@@ -37,9 +37,15 @@ public class PlayerController : MonoBehaviour
 		movement = GetComponent<PlayerMovement>();
 	}
 
+	// A screen open in the last frame: the key that closed it (any key outside the editor's) does
+	// not also act here, or EditGun would reopen the gun's screen at once.
+	bool screenWasOpen;
+
 	void Update()
 	{
-		if (GameManager.Instance.Paused || ScreenManager.AnyActive())
+		bool screenWasOpenBefore = screenWasOpen;
+		screenWasOpen = ScreenManager.AnyActive();
+		if (GameManager.Instance.Paused || screenWasOpen || screenWasOpenBefore)
 		{
 			// The player stops rather than keep walking while a menu or screen is open.
 			movement.Movement(Vector3.zero);
