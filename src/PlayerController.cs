@@ -37,15 +37,17 @@ public class PlayerController : MonoBehaviour
 		movement = GetComponent<PlayerMovement>();
 	}
 
-	// A screen open in the last frame: the key that closed it (any key outside the editor's) does
-	// not also act here, or EditGun would reopen the gun's screen at once.
-	bool screenWasOpen;
+	// A menu or screen open in the last frame: the key that closed it (any key outside the
+	// editor's, or the click on Resume) does not also act here, or EditGun would reopen the gun's
+	// screen at once.
+	bool wasBlocked;
 
 	void Update()
 	{
-		bool screenWasOpenBefore = screenWasOpen;
-		screenWasOpen = ScreenManager.AnyActive();
-		if (GameManager.Instance.Paused || screenWasOpen || screenWasOpenBefore)
+		bool blocked = GameManager.Instance.Paused || ScreenManager.AnyActive();
+		bool skip = blocked || wasBlocked;
+		wasBlocked = blocked;
+		if (skip)
 		{
 			// The player stops rather than keep walking while a menu or screen is open.
 			movement.Movement(Vector3.zero);

@@ -200,7 +200,7 @@ public class PlayerTests
 		Movement.RespawnAt(cube.position + Vector3.up * (cube.lossyScale.y * 0.5f + 1.05f), Vector3.forward);
 		TestGame.Frames(40);
 		float low = float.MaxValue, high = float.MinValue;
-		for (int i = 0; i < 120; i++)
+		for (int i = 0; i < 180; i++)
 		{
 			TestGame.Frames(1);
 			float top = cube.position.y + cube.lossyScale.y * 0.5f;

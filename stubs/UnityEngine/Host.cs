@@ -280,13 +280,17 @@ namespace UnityEngine
 					Call(mb, "Start");
 				}
 
-			while (fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
+			// During the physics steps time reads as the step's own, as in Unity.
+			float frameTime = Time.time;
+			while (fixedTime + Time.fixedDeltaTime <= frameTime + 1e-5f)
 			{
 				fixedTime += Time.fixedDeltaTime;
+				Time.time = fixedTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				SendAll(Ready(), "FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
 			}
+			Time.time = frameTime;
 			Time.deltaTime = FrameTime;
 
 			SendAll(Ready(), "Update");
