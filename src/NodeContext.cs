@@ -290,7 +290,6 @@ public class NodeContext : MonoBehaviour
     private TextWriter GetFileWriter(string file)
     {
         string path = Application.dataPath + "/Resources/" + file + ".txt";
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
         return new StreamWriter(path);
     }
 
