@@ -33,18 +33,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Seconds into the clip.
-		public float time
-		{
-			get
-			{
-				if (!playing || clip == null)
-					return 0f;
-				float t = Time.time - startTime;
-				return loop && clip.length > 0f ? t % clip.length : Mathf.Min(t, clip.length);
-			}
-		}
-
 		public void Play()
 		{
 			playing = true;

@@ -6,13 +6,10 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		float aspectSet;
 
-		// Screen.width / Screen.height unless set.
 		public float aspect
 		{
-			get { return aspectSet > 0f ? aspectSet : (float)Screen.width / Screen.height; }
-			set { aspectSet = value; }
+			get { return (float)Screen.width / Screen.height; }
 		}
 
 		// The first enabled camera on an active object tagged "MainCamera".

@@ -49,7 +49,6 @@ namespace UnityEngine
 			Box box = GetBox();
 			Vector3 dir = direction * (1f / direction.magnitude);
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			Vector3 normal = Vector3.zero;
 			for (int k = 0; k < 3; k++)
 			{
 				Vector3 u = box.Axis(k);
@@ -68,16 +67,11 @@ namespace UnityEngine
 					t2 = swap;
 				}
 				if (t1 > near)
-				{
 					near = t1;
-					normal = d > 0 ? -u : u;
-				}
 				far = System.MathF.Min(far, t2);
 			}
 			if (near > far || near < 0 || near > maxDistance)
 				return false;
-			hitInfo.point = origin + dir * near;
-			hitInfo.normal = normal;
 			hitInfo.distance = near;
 			hitInfo.collider = this;
 			return true;

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public Vector3 relativeVelocity { get; private set; }
 		public ContactPoint[] contacts { get; private set; }
 
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 
 		internal Collision(Collider collider, Rigidbody rigidbody, Vector3 relativeVelocity, params ContactPoint[] contacts)
@@ -24,17 +23,11 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		// normal points toward the object that receives the message.
-		public Vector3 point { get; private set; }
 		public Vector3 normal { get; private set; }
-		public Collider thisCollider { get; private set; }
-		public Collider otherCollider { get; private set; }
 
-		internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+		internal ContactPoint(Vector3 normal)
 		{
-			this.point = point;
 			this.normal = normal;
-			this.thisCollider = thisCollider;
-			this.otherCollider = otherCollider;
 		}
 	}
 }

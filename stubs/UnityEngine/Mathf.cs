@@ -7,60 +7,22 @@ namespace UnityEngine
 	{
 		public const float PI = (float)System.Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public const float Epsilon = float.Epsilon;
 
 		public static float Sin(float f) { return (float)System.Math.Sin(f); }
-		public static float Cos(float f) { return (float)System.Math.Cos(f); }
 		public static float Tan(float f) { return (float)System.Math.Tan(f); }
 		public static float Asin(float f) { return (float)System.Math.Asin(f); }
-		public static float Acos(float f) { return (float)System.Math.Acos(f); }
-		public static float Atan(float f) { return (float)System.Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)System.Math.Pow(f, p); }
 		public static float Abs(float f) { return System.Math.Abs(f); }
-		public static int Abs(int value) { return System.Math.Abs(value); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-
-		public static float Min(params float[] values)
-		{
-			float m = values.Length > 0 ? values[0] : 0f;
-			foreach (float v in values)
-				if (v < m) m = v;
-			return m;
-		}
-
-		public static int Min(params int[] values)
-		{
-			int m = values.Length > 0 ? values[0] : 0;
-			foreach (int v in values)
-				if (v < m) m = v;
-			return m;
-		}
-
-		public static float Max(params float[] values)
-		{
-			float m = values.Length > 0 ? values[0] : 0f;
-			foreach (float v in values)
-				if (v > m) m = v;
-			return m;
-		}
-
-		public static int Max(params int[] values)
-		{
-			int m = values.Length > 0 ? values[0] : 0;
-			foreach (int v in values)
-				if (v > m) m = v;
-			return m;
-		}
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -91,16 +53,10 @@ namespace UnityEngine
 		public static float Floor(float f) { return (float)System.Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
 		public static float Ceil(float f) { return (float)System.Math.Ceiling(f); }
-		public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
 
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - Floor(t / length) * length, 0f, length);
-		}
-
-		public static float PingPong(float t, float length)
-		{
-			return length - Abs(Repeat(t, length * 2f) - length);
 		}
 
 		// Gradient noise on a unit lattice: deterministic, 0.5 on lattice points, within 0..1.

@@ -66,12 +66,6 @@ namespace UnityEngine
 				Host.DestroyNow(obj);
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			Transform t = Copier.Root(original);
-			return Instantiate(original, t.position, t.rotation);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Copier.Instantiate(original, position, rotation);

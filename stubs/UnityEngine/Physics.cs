@@ -125,9 +125,8 @@ namespace UnityEngine
 					if (!trigger)
 					{
 						Vector3 va = Velocity(ra), vb = Velocity(rb);
-						Vector3 point = boxes[i].c - normal * boxes[i].Radius(normal);
-						contact.toA = new Collision(b, rb, vb - va, new ContactPoint(point, normal, a, b));
-						contact.toB = new Collision(a, ra, va - vb, new ContactPoint(point, -normal, b, a));
+						contact.toA = new Collision(b, rb, vb - va, new ContactPoint(normal));
+						contact.toB = new Collision(a, ra, va - vb, new ContactPoint(-normal));
 					}
 					now[(a, b)] = contact;
 				}

@@ -19,11 +19,9 @@ namespace UnityEngine
 			mDistance = d;
 		}
 
-		public Vector3 normal { get { return mNormal; } set { mNormal = value; } }
-		public float distance { get { return mDistance; } set { mDistance = value; } }
+		public Vector3 normal { get { return mNormal; } }
 
 		public float GetDistanceToPoint(Vector3 inPt) { return Vector3.Dot(mNormal, inPt) + mDistance; }
-		public bool GetSide(Vector3 inPt) { return GetDistanceToPoint(inPt) > 0f; }
 
 		// enter is the distance along the ray (negative when the plane is behind); false when
 		// parallel or behind.

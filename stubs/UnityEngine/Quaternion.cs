@@ -43,10 +43,6 @@ namespace UnityEngine
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		// Approximate, as in Unity: q and -q are not equal.
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - 1e-6f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			axis = axis.normalized;
@@ -89,7 +85,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Wrap(double radians)
@@ -187,35 +182,11 @@ namespace UnityEngine
 				a.w + (s * b.w - a.w) * t).normalized;
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			a = a.normalized;
-			b = b.normalized;
-			float d = Dot(a, b);
-			if (d < 0f)
-			{
-				d = -d;
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			if (d > 0.9995f)
-				return Lerp(a, b, t);
-			double theta = System.Math.Acos(d);
-			float sa = (float)(System.Math.Sin((1 - t) * theta) / System.Math.Sin(theta));
-			float sb = (float)(System.Math.Sin(t * theta) / System.Math.Sin(theta));
-			return new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb);
-		}
-
 		// Degrees between the two rotations, 0..180.
 		public static float Angle(Quaternion a, Quaternion b)
 		{
 			float d = System.Math.Min(System.Math.Abs(Dot(a.normalized, b.normalized)), 1f);
 			return d > 1f - 1e-6f ? 0f : (float)System.Math.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-
-		public override string ToString()
-		{
-			return "(" + Mathf.Format(x, "F1") + ", " + Mathf.Format(y, "F1") + ", " + Mathf.Format(z, "F1") + ", " + Mathf.Format(w, "F1") + ")";
 		}
 	}
 }

@@ -12,8 +12,8 @@ namespace UnityEngine
 			mDirection = direction.normalized;
 		}
 
-		public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
-		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+		public Vector3 origin { get { return mOrigin; } }
+		public Vector3 direction { get { return mDirection; } }
 
 		public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
 	}

@@ -82,20 +82,18 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return Get("_MainTex_Scale", Vector2.one); } set { values["_MainTex_Scale"] = value; } }
-		public Vector2 mainTextureOffset { get { return Get("_MainTex_Offset", Vector2.zero); } set { values["_MainTex_Offset"] = value; } }
+		public Vector2 mainTextureOffset { set { values["_MainTex_Offset"] = value; } }
 
 		public void SetColor(string propertyName, Color value) { values[propertyName] = value; }
 		public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
 		public void SetFloat(string propertyName, float value) { values[propertyName] = value; }
-		public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
 		public void SetVector(string propertyName, Vector4 value) { values[propertyName] = value; }
 		public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
 		public void SetTexture(string propertyName, Texture value) { values[propertyName] = value; }
 		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
 		public void SetMatrix(string propertyName, Matrix4x4 value) { values[propertyName] = value; }
-		public Matrix4x4 GetMatrix(string propertyName) { return Get(propertyName, Matrix4x4.identity); }
 		public bool SetPass(int pass) { return true; }
 
 		T Get<T>(string propertyName, T fallback)
@@ -107,11 +105,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		public static int globalMaximumLOD = int.MaxValue;
-
-		public static Shader Find(string name)
-		{
-			return new Shader { name = name };
-		}
 	}
 
 	public class Texture : Object
@@ -355,11 +348,6 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName)
 		{
 			return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(layers, layerName);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < layers.Length ? layers[layer] : "";
 		}
 	}
 }

@@ -34,11 +34,6 @@ namespace UnityEngine
 			return new TextAsset(path.Substring(path.LastIndexOf('/') + 1), File.ReadAllText(file));
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path) as T;
-		}
-
 		// The registered objects under "<path>/", in the order they were registered.
 		public static Object[] LoadAll(string path)
 		{

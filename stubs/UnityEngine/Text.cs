@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
-	public enum TextAlignment { Left, Center, Right }
+	public enum TextAlignment { Left, Right }
 
 	public enum TextClipping { Overflow, Clip }
 
@@ -66,11 +66,6 @@ namespace UnityEngine
 		public static void BeginFrame()
 		{
 			Labels.Clear();
-		}
-
-		public static void Label(Rect position, string text)
-		{
-			Labels.Add((position, text));
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style)
