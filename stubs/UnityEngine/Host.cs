@@ -260,7 +260,7 @@ namespace UnityEngine
 		static void SendAll(List<MonoBehaviour> targets, string message)
 		{
 			foreach (MonoBehaviour mb in targets)
-				if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
+				if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && mb.readyFrame <= Time.frameCount)
 					Call(mb, message);
 		}
 
@@ -280,6 +280,10 @@ namespace UnityEngine
 					Call(mb, "Start");
 				}
 
+			// Who is ready is settled for the frame once the Starts have run: a behaviour woken or
+			// enabled later in the frame waits for the next (SendAll checks readyFrame again).
+			List<MonoBehaviour> ready = Ready();
+
 			// During the physics steps time reads as the step's own, as in Unity.
 			float frameTime = Time.time;
 			while (fixedTime + Time.fixedDeltaTime <= frameTime + 1e-5f)
@@ -287,27 +291,27 @@ namespace UnityEngine
 				fixedTime += Time.fixedDeltaTime;
 				Time.time = fixedTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				SendAll(Ready(), "FixedUpdate");
+				SendAll(ready, "FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
 			}
 			Time.time = frameTime;
 			Time.deltaTime = FrameTime;
 
-			SendAll(Ready(), "Update");
+			SendAll(ready, "Update");
 			RunCoroutines();
-			SendAll(Ready(), "LateUpdate");
+			SendAll(ready, "LateUpdate");
 
 			foreach (Camera cam in Active<Camera>())
 			{
-				List<MonoBehaviour> onCamera = Ready().FindAll(mb => mb.gameObject == cam.gameObject);
+				List<MonoBehaviour> onCamera = ready.FindAll(mb => mb.gameObject == cam.gameObject);
 				SendAll(onCamera, "OnPreCull");
 				SendAll(onCamera, "OnPreRender");
-				SendAll(Ready(), "OnRenderObject");
+				SendAll(ready, "OnRenderObject");
 				SendAll(onCamera, "OnPostRender");
 			}
 
 			GUI.BeginFrame();
-			SendAll(Ready(), "OnGUI");
+			SendAll(ready, "OnGUI");
 
 			inEndOfFrame = true;
 			RunCoroutines();
