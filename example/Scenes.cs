@@ -177,20 +177,21 @@ public static class Scenes
 		GameObject rig = Make(vr ? "CameraRigVR" : "CameraRig", null, Vector3.zero, typeof(MainCamera), typeof(FollowObject));
 		if (vr)
 			rig.AddComponent<OVRCameraController>();
-		GameObject view = Make("View", rig.transform, Vector3.zero, typeof(Camera), typeof(GlitchEffect), typeof(FadeOut));
+		GameObject view = Make("View", rig.transform, Vector3.zero, typeof(Camera), typeof(GlitchEffect), typeof(FadeOut), typeof(RenderSkybox));
 		view.tag = "MainCamera";
 		// The pause menu is drawn 0.2 in front of the view, so the view's near plane is closer.
 		view.camera.nearClipPlane = 0.01f;
 		view.GetComponent<GlitchEffect>().enabled = false;
 		view.GetComponent<FadeOut>().enabled = false;
-		GameObject left = Make("CameraLeft", rig.transform, new Vector3(-0.032f, 0, 0), typeof(Camera), typeof(FadeOut));
+		GameObject left = Make("CameraLeft", rig.transform, new Vector3(-0.032f, 0, 0), typeof(Camera), typeof(FadeOut), typeof(RenderSkybox));
 		left.GetComponent<FadeOut>().enabled = false;
 		left.SetActive(vr);
-		Make("CameraRight", rig.transform, new Vector3(0.032f, 0, 0), typeof(Camera)).SetActive(vr);
+		Make("CameraRight", rig.transform, new Vector3(0.032f, 0, 0), typeof(Camera), typeof(RenderSkybox)).SetActive(vr);
 
 		Make("Gun", rig.transform, new Vector3(0.25f, -0.25f, 0.8f));
 		GameObject avatar = Make("GunAvatar", rig.transform, new Vector3(0.3f, -0.3f, 0.6f), typeof(MeshFilter), typeof(MeshRenderer), typeof(GunAvatar), typeof(ProgrammableGun));
 		avatar.transform.localScale = new Vector3(0.1f, 0.1f, 0.4f);
+		avatar.GetComponent<ProgrammableGun>().scriptName = "gun";
 		Text("Text", Make("Display", avatar.transform, new Vector3(0, 1.5f, 0), Visual).transform, new Vector3(0, 0, -0.01f));
 
 		// The IDE: open screens sit on its pivot, the inventory beside it. The inventory starts

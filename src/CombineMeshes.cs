@@ -4,14 +4,13 @@ public class CombineMeshes : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		// GetComponentsInChildren also returns this object's own filter, which is deactivated with
-		// the children.
 		MeshFilter[] filters = GetComponentsInChildren<MeshFilter>();
 		CombineInstance[] combine = new CombineInstance[filters.Length];
 		for (int i = 0; i < filters.Length; i++) {
 			combine[i].mesh = filters[i].sharedMesh;
 			combine[i].transform = filters[i].transform.localToWorldMatrix;
-			filters[i].gameObject.SetActive(false);
+			if (filters[i].gameObject != gameObject)
+				filters[i].gameObject.SetActive(false);
 		}
 		
 		// The merged mesh is baked with world matrices, so this object is expected to sit at the

@@ -242,7 +242,7 @@ public class NodeContext : MonoBehaviour
 
         // The zoom value is put in brackets because Load takes it from between "(" and ")".
         writer.WriteLine("Null Program --- " 
-			           + "Id, Function, x, y, InputId0, InputId1, InputId2 --- (" + zoom + ")");
+			           + "Id, Function, x, y, InputId0, InputId1, InputId2 --- (" + zoom.ToString(CultureInfo.InvariantCulture) + ")");
 
         foreach (NodeImpl node in NodeList)
         {
@@ -270,8 +270,8 @@ public class NodeContext : MonoBehaviour
 
             // The fields are id, name, locked, x, y and three input ids, and every field ends with
             // a comma so the parser can find the end of the last one.
-            string line = node.Id + "," + name + "," + isLocked + "," + t.localPosition.x + "," 
-			            + t.localPosition.y + ",";
+            string line = node.Id + "," + name + "," + isLocked + "," + t.localPosition.x.ToString(CultureInfo.InvariantCulture) + "," 
+			            + t.localPosition.y.ToString(CultureInfo.InvariantCulture) + ",";
 
             foreach (string input in inputs)
             {

@@ -43,8 +43,8 @@ public class Portal : MonoBehaviour
 
     private bool isActive;
     /// <summary>
-    /// Returns the View of the first Active portal in dictionary order, or null when none is
-    /// Active.
+    /// Returns the view that the first Active portal in dictionary order drives (its partner's
+    /// View, whose image it shows), or null when none is Active.
     /// </summary>
     public static Transform ActiveView
     {
@@ -54,7 +54,7 @@ public class Portal : MonoBehaviour
             {
                 if (p.Value.Active)
                 {
-                    return p.Value.View;
+                    return p.Value.view;
                 }
             }
             return null;

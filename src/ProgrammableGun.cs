@@ -13,6 +13,9 @@ public class ProgrammableGun : MonoBehaviour
 
     public LayerMask mask = new LayerMask();
 
+    // The program the gun starts with; empty leaves it without one.
+    public string scriptName = string.Empty;
+
     Renderer display;
     TextMesh text;
 
@@ -95,6 +98,8 @@ public class ProgrammableGun : MonoBehaviour
     {
         Transform cam = MainCamera.Instance.transform;
         gun = cam.FindChild("Gun");
+        // A null inventory stands for the full inventory.
+        ApplyProgram(scriptName, null);
         text = cam.FindChild("GunAvatar/Display/Text").GetComponent<TextMesh>();
         text.text = Program.ToUpper();
         display = cam.FindChild("GunAvatar/Display").renderer;

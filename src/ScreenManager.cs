@@ -59,6 +59,12 @@ public class ScreenManager : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		// The world stands still while the game is paused.
+		if (GameManager.Instance.Paused)
+		{
+			return;
+		}
+
 		// Screens destroyed with their owners are dropped.
 		screens.RemoveAll(screen => screen == null);
 

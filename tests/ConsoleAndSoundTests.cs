@@ -181,7 +181,8 @@ public class ConsoleAndSoundTests
 		preCull.PreCullEvt += () => calls.Add("main");
 		preCull.BeforePreCullEvt += () => calls.Add("before");
 
-		// CombineMeshes bakes its children's meshes, placed in the world, into its own and hides them.
+		// CombineMeshes bakes its children's meshes, placed in the world, into its own and hides them,
+		// not itself.
 		GameObject combined = Scenes.Make("Combined", null, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
 		GameObject a = Scenes.Prim(PrimitiveType.Cube, "PartA", combined.transform, new Vector3(2, 0, 0), Vector3.one);
 		GameObject b = Scenes.Prim(PrimitiveType.Cube, "PartB", combined.transform, new Vector3(0, 3, 0), Vector3.one * 2);
@@ -190,6 +191,7 @@ public class ConsoleAndSoundTests
 		Assert.Equal(48, mesh.vertices.Length);
 		Assert.True(mesh.bounds.min == new Vector3(-1, -0.5f, -1) && mesh.bounds.max == new Vector3(2.5f, 4, 1));
 		Assert.False(a.activeSelf || b.activeSelf);
+		Assert.True(combined.activeSelf);
 
 		GameObject spinner = Scenes.Prim(PrimitiveType.Cube, "Spinner", null, new Vector3(0, 5, 20), Vector3.one, typeof(RotateObject), typeof(StretchObject));
 		GameFont font = Scenes.Make("Font", null, Vector3.zero, typeof(GameFont)).GetComponent<GameFont>();
@@ -221,11 +223,8 @@ public class ConsoleAndSoundTests
 		Assert.Same(voxels.voxelTex, avatar.material.GetTexture("_SparseVoxelGrid"));
 		Assert.Equal(RenderSettings.ambientLight, avatar.material.GetColor("_Ambient"));
 
-		// RenderSkybox, which Portal puts on its views, centres the sky on a view that renders.
-		Transform sky = GameObject.Find("Sky").transform;
-		Transform[] views = Object.FindObjectsOfType<RenderSkybox>().Select(r => r.transform).Where(t => t.gameObject.activeInHierarchy).ToArray();
-		Assert.NotEmpty(views);
-		Assert.Contains(views, v => v.position == sky.position);
+		// RenderSkybox centres the sky on each camera as it renders: the player's view is last.
+		Assert.True(GameObject.Find("Sky").transform.position == view.transform.position);
 		TestGame.NoScriptErrors();
 	}
 }

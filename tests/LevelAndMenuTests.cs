@@ -172,12 +172,15 @@ public class LevelAndMenuTests
 		Transform player = PlayerController.GetPlayer();
 		TestGame.Press(KeyCode.Escape);
 		Assert.True(GameManager.Instance.Paused && MainCamera.Instance.ShowCursor);
-		// The player stays put while paused.
+		// The player and the programs stay put while paused.
+		Transform lift = GameObject.Find("Programmable1").transform;
+		Vector3 lifted = lift.position;
 		float z = player.position.z;
 		Input.PressKey(KeyCode.W);
 		TestGame.Frames(20);
 		Input.ReleaseKey(KeyCode.W);
 		Assert.Equal(z, player.position.z, 2);
+		Assert.True(lift.position == lifted);
 
 		ClickMenu("SUBMIT BUG/FEEDBACK");
 		Assert.Equal(new[] { "https://forms.example/feedback" }, Application.OpenedURLs);
@@ -210,6 +213,9 @@ public class LevelAndMenuTests
 		TestGame.Press(KeyCode.Escape);
 		ClickMenu("RESUME");
 		Assert.False(GameManager.Instance.Paused || MainCamera.Instance.ShowCursor);
+		lifted = lift.position;
+		TestGame.Frames(20);
+		Assert.True(lift.position != lifted);
 		TestGame.Press(KeyCode.Escape);
 		TestGame.Press(KeyCode.Escape);
 		Assert.False(GameManager.Instance.Paused);

@@ -29,34 +29,15 @@ public class PlayerTests
 		Assert.True((expected - actual).magnitude < tolerance, "expected " + expected + ", was " + actual);
 	}
 
-	// Primary fire hands the object hit to one run of the gun's program (HitObject): it lifts
-	// that object by 5. Secondary fire raises AltFired, which moves the object in the gun's ray
-	// by 5 along z.
-	const string GunProgram = "Null Program --- Id, Function, x, y, InputId0, InputId1, InputId2 --- (0.4)\n" +
-		"0,Log_True,0,0,0,NONE,NONE,NONE,\n" +
-		"1,Obj_HitObject,0,0,0,NONE,NONE,NONE,\n" +
-		"2,Num_Five,0,0,0,NONE,NONE,NONE,\n" +
-		"3,Vec_AlongY,0,0,0,2,NONE,NONE,\n" +
-		"4,Tra_TranslateObject,0,0,0,0,1,3,\n" +
-		"5,Inp_AltFired,0,0,0,NONE,NONE,NONE,\n" +
-		"6,Obj_MainObject,0,0,0,NONE,NONE,NONE,\n" +
-		"7,Obj_Raycast,0,0,0,0,6,NONE,\n" +
-		"8,Vec_AlongZ,0,0,0,2,NONE,NONE,\n" +
-		"9,Tra_TranslateObject,0,0,0,5,7,8,\n";
-
-	static void ApplyGunProgram()
-	{
-		File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "gun.txt"), GunProgram);
-		Gun.ApplyProgram("gun", null);
-	}
-
+	// The gun starts with the shipped program: primary fire hands the object hit to one run of it
+	// (Fired, HitObject), which lifts that object by 5. Secondary fire raises AltFired, which
+	// moves the object in the gun's ray by 5 along z.
 	[Theory]
 	[InlineData(0, 5f, 0f)]
 	[InlineData(1, 0f, 5f)]
 	public void GunFiresItsProgramAtTheObjectAimedAt(int button, float dy, float dz)
 	{
 		StartLevel();
-		ApplyGunProgram();
 		Transform cube = GameObject.Find("Programmable0").transform;
 		Vector3 start = cube.position;
 		Look(-8, 0);
@@ -85,8 +66,7 @@ public class PlayerTests
 	{
 		StartLevel();
 		Transform gunMount = MainCamera.Instance.transform.FindChild("Gun");
-		ApplyGunProgram();
-		ApplyGunProgram();
+		Gun.ApplyProgram("gun", null);
 		TestGame.Frames(1);
 		Assert.Equal(1, Screens(gunMount));
 		NodeContext screen = gunMount.GetChild(0).GetComponent<NodeContext>();
@@ -143,6 +123,16 @@ public class PlayerTests
 		before = Player.position;
 		Hold(KeyCode.UpArrow, 20);
 		AssertNear(before, Player.position, 0.05f);
+
+		// With the Rift on, the walk follows the turned view too.
+		GameSave.Rift.Value = 1;
+		GameManager.Instance.Reload();
+		TestGame.Frames(20);
+		Look(-10, 0);
+		before = Player.position;
+		Hold(KeyCode.UpArrow, 20);
+		TestGame.Frames(20);
+		Assert.True(Vector3.Angle(Flat(Player.position - before), Player.forward) < 2f);
 		TestGame.NoScriptErrors();
 	}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -67,9 +68,12 @@ public class ProgramObjectTests
 		Host.Run(1f);
 		Assert.True(Vector3.Distance(start + Vector3.up * 5, cube.transform.position) < 0.01f, cube.transform.position.ToString());
 
+		// Written the same on a comma-decimal system.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		cube.Screen.Save("copy");
-		string[] saved = File.ReadAllLines(ProgramFile("copy"));
-		Assert.Equal(lines, saved.Skip(1));
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(new[] { Header }.Concat(lines), File.ReadAllLines(ProgramFile("copy")));
 		Assert.Equal("copy", cube.Screen.Program);
 		TestGame.NoScriptErrors();
 	}
@@ -191,6 +195,16 @@ public class ProgramObjectTests
 		values.HitByRaycast = true;
 		TestGame.Frames(3);
 		Assert.Equal(Vector4.zero, far.renderer.material.GetVector("_Scale"));
+
+		// Facing the entry portal, the level's cubes are seen only in its image, and glitch.
+		player.position = new Vector3(-6, 1, -4);
+		player.rotation = Quaternion.Euler(0, 320, 0);
+		TestGame.Frames(2);
+		ProgrammableObject cube = Programmable(0);
+		Assert.False(cube.renderer.IsWithinFrustrum(MainCamera.Instance.View));
+		cube.GetComponent<ProgrammableValues>().HitByRaycast = true;
+		TestGame.Frames(3);
+		Assert.NotEqual(Vector4.zero, cube.renderer.material.GetVector("_Scale"));
 		TestGame.NoScriptErrors();
 	}
 

@@ -3,9 +3,14 @@ using UnityEngine;
 
 public class OVRCamera : MonoBehaviour
 {
-	// The headset's orientation; without a headset it never turns.
+	// The orientation of the view in the world. With no headset the head is at rest, so it is the
+	// orientation of the view that the rig follows: the main camera's.
 	public static Quaternion Orientation
 	{
-		get { return Quaternion.identity; }
+		get
+		{
+			Camera view = Camera.main;
+			return view != null ? view.transform.rotation : Quaternion.identity;
+		}
 	}
 }

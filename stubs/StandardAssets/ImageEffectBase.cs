@@ -5,25 +5,25 @@ public class ImageEffectBase : MonoBehaviour
 {
 	public Shader shader;
 
-	private Material m_Material;
+	private Material made;
 
 	// Made from the shader on first use.
 	protected Material material
 	{
 		get
 		{
-			if (m_Material == null)
-				m_Material = new Material(shader);
-			return m_Material;
+			if (made == null)
+				made = new Material(shader);
+			return made;
 		}
 	}
 
 	protected virtual void OnDisable()
 	{
-		if (m_Material != null)
+		if (made != null)
 		{
-			Destroy(m_Material);
-			m_Material = null;
+			Destroy(made);
+			made = null;
 		}
 	}
 }

@@ -4,11 +4,11 @@ namespace UnityEngine
 	[System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : System.Attribute
 	{
-		public System.Type m_Type0;
+		public System.Type Needed;
 
-		public RequireComponent(System.Type requiredComponent)
+		public RequireComponent(System.Type needed)
 		{
-			m_Type0 = requiredComponent;
+			Needed = needed;
 		}
 	}
 }

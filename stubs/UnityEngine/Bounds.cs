@@ -3,25 +3,25 @@ namespace UnityEngine
 {
 	public struct Bounds
 	{
-		Vector3 mCenter;
-		Vector3 mExtents;
+		Vector3 middle;
+		Vector3 half;
 
 		public Bounds(Vector3 center, Vector3 size)
 		{
-			mCenter = center;
-			mExtents = size * 0.5f;
+			middle = center;
+			half = size * 0.5f;
 		}
 
-		public Vector3 center { get { return mCenter; } }
-		public Vector3 extents { get { return mExtents; } }
-		public Vector3 size { get { return mExtents * 2f; } }
-		public Vector3 min { get { return mCenter - mExtents; } }
-		public Vector3 max { get { return mCenter + mExtents; } }
+		public Vector3 center { get { return middle; } }
+		public Vector3 extents { get { return half; } }
+		public Vector3 size { get { return half * 2f; } }
+		public Vector3 min { get { return middle - half; } }
+		public Vector3 max { get { return middle + half; } }
 
 		public void SetMinMax(Vector3 min, Vector3 max)
 		{
-			mExtents = (max - min) * 0.5f;
-			mCenter = min + mExtents;
+			half = (max - min) * 0.5f;
+			middle = min + half;
 		}
 
 		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }

@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
+		public GameObject() : this("GameObject") { }
 
 		public GameObject(string name)
 		{
@@ -86,8 +86,8 @@ namespace UnityEngine
 		public Component AddComponent(System.Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponent(r.m_Type0) == null)
-					AddComponent(r.m_Type0);
+				if (GetComponent(r.Needed) == null)
+					AddComponent(r.Needed);
 			Component c = AddRaw(type);
 			Copier.FillSerializable(c);
 			if (c is MonoBehaviour mb && activeInHierarchy && !Host.Loading)

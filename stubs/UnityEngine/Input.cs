@@ -18,7 +18,6 @@ namespace UnityEngine
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Dictionary<string, float> pendingAxes = new Dictionary<string, float>();
 		static string typed = "";
-		static Dictionary<string, KeyCode> names;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static string inputString { get; private set; } = "";
@@ -91,42 +90,12 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
 
-		// Unity's key names ("a", "1", "up", "return", "left shift", "left ctrl", "mouse 0",
-		// "joystick button 0") and, as well, the KeyCode names ("W", "Alpha1", "LeftShift").
+		// The game names only the number keys above the letters, "0" to "9".
 		static KeyCode KeyFromName(string name)
 		{
-			if (names == null)
-			{
-				names = new Dictionary<string, KeyCode>(System.StringComparer.OrdinalIgnoreCase);
-				foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode)))
-				{
-					names[UnityName(key)] = key;
-					names.TryAdd(key.ToString(), key);
-				}
-			}
-			KeyCode found;
-			if (!names.TryGetValue(name, out found))
-				throw new System.ArgumentException("Input Key named: " + name + " is unknown");
-			return found;
-		}
-
-		static string UnityName(KeyCode key)
-		{
-			string s = key.ToString();
-			if (s.StartsWith("Alpha"))
-				return s.Substring(5);
-			if (s.EndsWith("Arrow"))
-				return s.Substring(0, s.Length - 5).ToLowerInvariant();
-			if (s.StartsWith("JoystickButton"))
-				return "joystick button " + s.Substring(14);
-			if (s.StartsWith("Mouse"))
-				return "mouse " + s.Substring(5);
-			if (s.StartsWith("Left") || s.StartsWith("Right"))
-			{
-				int side = s.StartsWith("Left") ? 4 : 5;
-				return (s.Substring(0, side) + " " + s.Substring(side)).ToLowerInvariant().Replace("control", "ctrl");
-			}
-			return s.ToLowerInvariant();
+			if (name.Length != 1 || name[0] < '0' || name[0] > '9')
+				throw new System.ArgumentException("No key is called \"" + name + "\" here; only \"0\" to \"9\" are");
+			return KeyCode.Alpha0 + (name[0] - '0');
 		}
 	}
 }

@@ -3,38 +3,38 @@ namespace UnityEngine
 {
 	public struct Plane
 	{
-		Vector3 mNormal;
-		float mDistance;
+		Vector3 dir;
+		float offset;
 
-		public Plane(Vector3 inNormal, Vector3 inPoint)
+		public Plane(Vector3 normal, Vector3 point)
 		{
-			mNormal = inNormal.normalized;
-			mDistance = -Vector3.Dot(mNormal, inPoint);
+			dir = normal.normalized;
+			offset = -Vector3.Dot(dir, point);
 		}
 
 		// Normalizes the normal only; d is kept as given.
-		public Plane(Vector3 inNormal, float d)
+		public Plane(Vector3 normal, float d)
 		{
-			mNormal = inNormal.normalized;
-			mDistance = d;
+			dir = normal.normalized;
+			offset = d;
 		}
 
-		public Vector3 normal { get { return mNormal; } }
+		public Vector3 normal { get { return dir; } }
 
-		public float GetDistanceToPoint(Vector3 inPt) { return Vector3.Dot(mNormal, inPt) + mDistance; }
+		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(dir, point) + offset; }
 
 		// enter is the distance along the ray (negative when the plane is behind); false when
 		// parallel or behind.
 		public bool Raycast(Ray ray, out float enter)
 		{
-			float vdot = Vector3.Dot(ray.direction, mNormal);
-			float ndot = -GetDistanceToPoint(ray.origin);
-			if (Mathf.Approximately(vdot, 0f))
+			float along = Vector3.Dot(ray.direction, dir);
+			float toPlane = -GetDistanceToPoint(ray.origin);
+			if (Mathf.Approximately(along, 0f))
 			{
 				enter = 0f;
 				return false;
 			}
-			enter = ndot / vdot;
+			enter = toPlane / along;
 			return enter > 0f;
 		}
 	}

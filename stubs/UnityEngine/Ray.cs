@@ -3,18 +3,18 @@ namespace UnityEngine
 {
 	public struct Ray
 	{
-		Vector3 mOrigin;
-		Vector3 mDirection;
+		Vector3 start;
+		Vector3 dir;
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
-			mOrigin = origin;
-			mDirection = direction.normalized;
+			start = origin;
+			dir = direction.normalized;
 		}
 
-		public Vector3 origin { get { return mOrigin; } }
-		public Vector3 direction { get { return mDirection; } }
+		public Vector3 origin { get { return start; } }
+		public Vector3 direction { get { return dir; } }
 
-		public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
+		public Vector3 GetPoint(float distance) { return start + dir * distance; }
 	}
 }
