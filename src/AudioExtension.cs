@@ -10,9 +10,8 @@ public static class AudioExtension {
 		}
 
 		float rand = Random.Range(0f, 1f);
-		// Rounding makes the first and last clips half as likely: with 3 clips, index 0 needs rand
-		// below 0.25.
-		int index = Mathf.RoundToInt(rand * (clips.Length-1));
+		// Each clip takes an equal share of rand; a rand of exactly 1 falls to the last clip.
+		int index = Mathf.Min(Mathf.FloorToInt(rand * clips.Length), clips.Length - 1);
 
 		return clips[index];
 	}

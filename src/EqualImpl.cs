@@ -11,7 +11,7 @@ public class EqualImpl : NodeImpl
 }
 public class EqualNode : Script.Node
 {
-    public EqualNode() {}
+    public EqualNode() { name = "equal"; }
     protected override object Impl()
     {
         float a = GetArg(0, 0.0f);

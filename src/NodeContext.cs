@@ -472,9 +472,7 @@ public class NodeContext : MonoBehaviour
 	  	//Removes missing or to-be-destroyed NodeImpls from the context
         for (int i = 0; i < NodeList.Count; ++i)
         {
-            bool destroy = NodeList[i].Controller.ToBeDestroyed;
-            // ToBeDestroyed has already been read on the line above, so a null entry throws before
-            // this check is reached.
+            bool destroy = NodeList[i] != null && NodeList[i].Controller.ToBeDestroyed;
             if (NodeList[i] == null || destroy)
             {
                 if (destroy)
@@ -548,7 +546,7 @@ public class NodeContext : MonoBehaviour
         NodeImpl node = instance.SafeGetComponent<NodeImpl>();
 		
 		//Let's count the quantity of nodes
-        node.Id = NodeList.Count - 1;
+        node.Id = NodeList.Count;
 		
 		//The context this node belongs to in NodeContext
         node.Factory = this;

@@ -65,7 +65,7 @@ public class NodeModel : MonoBehaviour
 			
 			// Vectors print as "(x, y, z)"; the parts are cut out between the parentheses and the
 			// ", " separators and put on three lines.
-			if(valstr.Contains("("))
+			if(!Value.Contains(trailing) && valstr.Contains("("))
 			{
 				string x = valstr.Substring(1, valstr.IndexOf(',') - 1);
 				string y = valstr.Substring(valstr.IndexOf(',') + 2, valstr.LastIndexOf(',') - (valstr.IndexOf(',') + 2));

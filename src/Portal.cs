@@ -222,11 +222,17 @@ public class Portal : MonoBehaviour
     /// player straight back. It decays 8 per second, so 1.0 reaches 0 after 0.125 s.
     /// </summary>
     static float delay = 0.0f;
+    // The frame in which delay last decayed, so every portal's LateUpdate decays it once a frame.
+    static int delayFrame = -1;
 
     void LateUpdate()
     {
-        delay -= (Time.deltaTime * 8.0f);
-        delay = Mathf.Clamp01(delay);
+        if (delayFrame != Time.frameCount)
+        {
+            delayFrame = Time.frameCount;
+            delay -= (Time.deltaTime * 8.0f);
+            delay = Mathf.Clamp01(delay);
+        }
 
         // Each frame, picks either the single camera or the stereo VR rig to match the main
         // camera.

@@ -213,7 +213,8 @@ public class ProgrammableObject : RayGameObject
 
             // The program runs only within 100 units of the player.
             inRange = dist < 100;
-            screen.Running = inRange;
+            if (screen != null)
+                screen.Running = inRange;
         }
 
 

@@ -25,7 +25,7 @@ public class SparseVoxelGridAO: ImageEffectBase
 
     void OnPreRender() {
         // Must be paired with ReleaseTemporary in OnPostRender, or a texture leaks every frame.
-        aoTex = RenderTexture.GetTemporary(Screen.height, Screen.width);
+        aoTex = RenderTexture.GetTemporary(Screen.width, Screen.height);
         RenderTexture oldRT = RenderTexture.active;
 
         // The grid is filled only on the first render. Colliders that move or appear later are not
@@ -52,7 +52,7 @@ public class SparseVoxelGridAO: ImageEffectBase
 				var x1 = (float)x / (float)voxelTex.width;
 				var x2 = (x + 1f) / (float)voxelTex.width;
 				var y1 = ((float)y / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
-				var y2 = ((y-1f) / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
+				var y2 = ((y+1f) / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
 
 				// Cell (x, y, z) sits at world 2*(x, y, z) - 64. That covers -64..62 in steps of 2
 				// on each axis.
@@ -79,7 +79,7 @@ public class SparseVoxelGridAO: ImageEffectBase
                 GL.Vertex3(p1.x, p1.y, p1.z);
 
                 GL.Color(new Vector4(x2, y2, 0, 1));
-                GL.Vertex3(p1.x, p1.y, p1.z);
+                GL.Vertex3(x2, y2, p1.z);
             }
 
             GL.End();

@@ -15,5 +15,6 @@ public class StretchObject : MonoBehaviour
         float up = (Mathf.Sin(Time.time) + 1.0f) * 0.5f;
         Vector3 tgtScl = initialScale;
         tgtScl.y = up * 0.8f * initialScale.y + 0.2f * initialScale.y;
+        transform.localScale = tgtScl;
     }
 }

@@ -22,6 +22,7 @@ public class UseGravityNode : Script.Node
 	
 	public UseGravityNode()
 	{
+		name = "usegravity";
 	}
 	
 	protected override object Impl()

@@ -205,6 +205,8 @@ public class ConsoleAndSoundTests
 		// RotateObject: 20 degrees a second of yaw on as much pitch.
 		float angle = Time.time * 20;
 		Assert.True(Quaternion.Angle(Quaternion.Euler(0, angle, 0) * Quaternion.Euler(angle, 0, 0), spinner.transform.rotation) < 0.01f);
+		// StretchObject: the height swings between 20% and 100% of the first.
+		Assert.Equal(0.2f + 0.4f * (Mathf.Sin(Time.time) + 1f), spinner.transform.localScale.y, 0.02f);
 
 		// DistanceFieldAO gave the platforms DynamicAO, which uploads the blocks near each.
 		GameObject floor = GameObject.FindGameObjectsWithTag("Platform").Single(p => p.transform.position == new Vector3(0, -0.5f, 0));

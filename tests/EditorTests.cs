@@ -273,15 +273,21 @@ public class EditorTests
 		TestGame.NoScriptErrors();
 	}
 
-	// Issue 6: negative values were shown unrounded (-0.63... instead of -0.6).
+	// Issue 6: negative values were shown unrounded (-0.63... instead of -0.6). An object's name
+	// with parentheses, such as Unity gives a copy, was taken for a vector.
 	[Fact]
 	public void HoverLabelRoundsANegativeOutputToOneDecimal()
 	{
-		ProgrammableObject cube = OpenCube("0,Num_Wave,0,-0.2,0,NONE,NONE,NONE,\n1,Mat_Negative,0,0.2,0,0,NONE,NONE,\n");
+		ProgrammableObject cube = OpenCube("0,Num_Wave,0,-0.2,0,NONE,NONE,NONE,\n1,Mat_Negative,0,0.2,0,0,NONE,NONE,\n2,Obj_MainObject,0,0,0.2,NONE,NONE,NONE,\n");
 		NodeImpl negative = Node(cube, "Mat_Negative");
 		MouseTo(negative.transform.position);
 		TestGame.Frames(15);
 		Assert.Matches(@"^NEGATIVE\n\n<SIZE=32>-0\.\d</SIZE>\n", negative.Model.Text);
+		cube.name = "Programmable (1)";
+		NodeImpl main = Node(cube, "Obj_MainObject");
+		MouseTo(main.transform.position);
+		TestGame.Frames(15);
+		Assert.Contains("\n<SIZE=32>PROGRAMMABLE (1)</SIZE>\n", main.Model.Text);
 		TestGame.NoScriptErrors();
 	}
 }

@@ -53,6 +53,12 @@ public class LevelAndMenuTests
 		// Standing in the partner right after does not send the player back.
 		TestGame.Frames(30);
 		Assert.InRange(player.position.x, 0f, 12f);
+		// The cooldown is 0.125 s however many portals there are: 4 frames after the next pass the
+		// entry does not send the player on.
+		WalkForward(new Vector3(-8, 1.08f, 3), 0f);
+		TestGame.Frames(4);
+		PlacePlayer(new Vector3(-8, 1.08f, 5.6f), 0f);
+		Assert.True(player.position.x < 0, player.position.ToString());
 		TestGame.NoScriptErrors();
 	}
 

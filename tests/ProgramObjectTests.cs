@@ -170,6 +170,8 @@ public class ProgramObjectTests
 		// Lift moves its object up and down; this one is 101 units ahead of the player.
 		GameObject far = Scenes.Prim(PrimitiveType.Cube, "Far", null, new Vector3(0, 1, 93.6f), Vector3.one, typeof(ProgrammableObject), typeof(OnCollisionInfo));
 		far.GetComponent<ProgrammableObject>().scriptName = "lift";
+		// One with no program stands by without a screen.
+		Scenes.Prim(PrimitiveType.Cube, "Bare", null, new Vector3(0, 1, 10), Vector3.one, typeof(ProgrammableObject), typeof(OnCollisionInfo));
 		Transform player = GameObject.Find("Player").transform;
 		TestGame.Frames(2);
 		ProgrammableValues values = far.GetComponent<ProgrammableValues>();
