@@ -79,7 +79,7 @@ public class NodeModel : MonoBehaviour
 			}
 			else
 			{
-				if(valstr.Contains("."))
+				if(!Value.Contains(trailing) && valstr.Contains("."))
 				{
 					// Plain numbers are rounded only when they contain a decimal point; bools and
 					// names pass through.

@@ -274,7 +274,8 @@ public class EditorTests
 	}
 
 	// Issue 6: negative values were shown unrounded (-0.63... instead of -0.6). An object's name
-	// with parentheses, such as Unity gives a copy, was taken for a vector.
+	// with parentheses, such as Unity gives a copy, was taken for a vector, and one with a dot for a
+	// number.
 	[Fact]
 	public void HoverLabelRoundsANegativeOutputToOneDecimal()
 	{
@@ -288,6 +289,9 @@ public class EditorTests
 		MouseTo(main.transform.position);
 		TestGame.Frames(15);
 		Assert.Contains("\n<SIZE=32>PROGRAMMABLE (1)</SIZE>\n", main.Model.Text);
+		cube.name = "Programmable.001";
+		TestGame.Frames(2);
+		Assert.Contains("\n<SIZE=32>PROGRAMMABLE.001</SIZE>\n", main.Model.Text);
 		TestGame.NoScriptErrors();
 	}
 }
