@@ -56,7 +56,8 @@ public class NodeModel : MonoBehaviour
 			string valstr = Value;
 			
 			string trailing = "(UnityEngine.Transform)";
-			if(valstr.Contains(trailing))
+			bool isObject = valstr.Contains(trailing);
+			if(isObject)
 			{
 				// Drops the Transform type suffix and the space before it, leaving only the object
 				// name.
@@ -65,7 +66,7 @@ public class NodeModel : MonoBehaviour
 			
 			// Vectors print as "(x, y, z)"; the parts are cut out between the parentheses and the
 			// ", " separators and put on three lines.
-			if(!Value.Contains(trailing) && valstr.Contains("("))
+			if(!isObject && valstr.Contains("("))
 			{
 				string x = valstr.Substring(1, valstr.IndexOf(',') - 1);
 				string y = valstr.Substring(valstr.IndexOf(',') + 2, valstr.LastIndexOf(',') - (valstr.IndexOf(',') + 2));
@@ -79,7 +80,7 @@ public class NodeModel : MonoBehaviour
 			}
 			else
 			{
-				if(!Value.Contains(trailing) && valstr.Contains("."))
+				if(!isObject && valstr.Contains("."))
 				{
 					// Plain numbers are rounded only when they contain a decimal point; bools and
 					// names pass through.
