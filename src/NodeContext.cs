@@ -208,7 +208,7 @@ public class NodeContext : MonoBehaviour
 
     void Awake()
     {
-        // We create a basically singleton _EmptyObject if you haven't created it already
+        // We create a basically singleton EmptyObject if you haven't created it already
         if (EmptyObject == null)
         {
             // This object is shared by every context and is created only by the first one to wake.
@@ -311,7 +311,7 @@ public class NodeContext : MonoBehaviour
             return entry.IndexOf(',', cursor) + 1;
         };
 
-        Func<string, int, string> getNextNumber = (entry, cursor) => 
+        Func<string, int, string> getNextField = (entry, cursor) => 
         {
             return entry.Substring(cursor, entry.IndexOf(',', cursor) - cursor);
         };
@@ -327,9 +327,9 @@ public class NodeContext : MonoBehaviour
             // or Parse here throws.
             int startZoom = line.IndexOf("(", 0) + 1;
 
-            string strZoom = line.Substring(startZoom, line.IndexOf(")", startZoom) - startZoom);
+            string zoomText = line.Substring(startZoom, line.IndexOf(")", startZoom) - startZoom);
 
-            float fltZoom = float.Parse(strZoom, CultureInfo.InvariantCulture);
+            float zoom = float.Parse(zoomText, CultureInfo.InvariantCulture);
             
             NodeScreen screen = GetComponent<NodeScreen>();
             
@@ -338,7 +338,7 @@ public class NodeContext : MonoBehaviour
             
             if (screen != null)
             {
-                screen.Zoom = fltZoom;
+                screen.Zoom = zoom;
             }
             
 
@@ -349,17 +349,17 @@ public class NodeContext : MonoBehaviour
                 // The id field is skipped because nodes are created in file order and take their
                 // ids from the list position.
                 int cursor = indexOfComma(line, 0);
-                string inType = getNextNumber(line, cursor);
+                string functionName = getNextField(line, cursor);
                 
-                Transform node = CreateNewInstanceFromResource(inType);
-                
-                cursor = indexOfComma(line, cursor);
-                int locked = int.Parse(getNextNumber(line, cursor));
+                Transform node = CreateNewInstanceFromResource(functionName);
                 
                 cursor = indexOfComma(line, cursor);
-                float x = float.Parse(getNextNumber(line, cursor), CultureInfo.InvariantCulture);
+                int locked = int.Parse(getNextField(line, cursor));
+                
                 cursor = indexOfComma(line, cursor);
-                float y = float.Parse(getNextNumber(line, cursor), CultureInfo.InvariantCulture);
+                float x = float.Parse(getNextField(line, cursor), CultureInfo.InvariantCulture);
+                cursor = indexOfComma(line, cursor);
+                float y = float.Parse(getNextField(line, cursor), CultureInfo.InvariantCulture);
 
                 // Links are not made here, because an input can point to a node that appears later
                 // in the file.
@@ -381,7 +381,7 @@ public class NodeContext : MonoBehaviour
         }
     }
 
-    private void Link(string file, bool state)
+    private void Link(string file, bool wasActive)
     {
         Func<string, int, int> indexOfComma = (entry, cursor) => 
         {
@@ -389,25 +389,25 @@ public class NodeContext : MonoBehaviour
         };
 
         Func<string, int, string> 
-        getNextNumber = (entry, cursor) => entry.Substring(cursor, entry.IndexOf(',', cursor) - cursor);
+        getNextField = (entry, cursor) => entry.Substring(cursor, entry.IndexOf(',', cursor) - cursor);
 
         TextReader reader = GetFileReader(file);
         reader.ReadLine();
         while (reader.Peek() >= 0)
         {
             string line = reader.ReadLine();
-            int id = int.Parse(getNextNumber(line, 0));
+            int id = int.Parse(getNextField(line, 0));
             // The saved id is used directly as a list index, which only works because Run numbers
             // the nodes in list order.
             Transform node = NodeList[id].Model.transform;
             
-        	List<DropperModel> nodeInList = new List<DropperModel>();
+        	List<DropperModel> droppers = new List<DropperModel>();
             for (int i = 0; i < node.childCount; ++i)
             {
                 Transform child = node.GetChild(i);
                 if (child.name == "ConnectorIn(Clone)")
                 {
-                    nodeInList.Add(child.GetComponent<DropperModel>());
+                    droppers.Add(child.GetComponent<DropperModel>());
                 }
             }
 
@@ -421,18 +421,18 @@ public class NodeContext : MonoBehaviour
             for (int i = 0; i < 3; ++i)
             {
                 cursor = indexOfComma(line, cursor);
-                string num = getNextNumber(line, cursor);
-                if (num != "NONE")
+                string inputField = getNextField(line, cursor);
+                if (inputField != "NONE")
                 {
-                    int value = int.Parse(num);
+                    int inputId = int.Parse(inputField);
 
                     // Both dropper & dragger will be created during load, but not linked, link them here.
                     // Every node should have 3 droppers at this point.
 
                     // Grab a dropper.
-                    DropperModel myDrop = nodeInList[i];
+                    DropperModel myDrop = droppers[i];
                     // Grab a dragger.
-                    DraggerModel myDrag = NodeList[value].Model.Output;
+                    DraggerModel myDrag = NodeList[inputId].Model.Output;
 
                     // Link the dropper to the dragger
                     myDrop.Target = myDrag;
@@ -451,7 +451,7 @@ public class NodeContext : MonoBehaviour
             node.Model.Output.Update();
         }
 
-        gameObject.SetActive(state);
+        gameObject.SetActive(wasActive);
     }
 
     /* Clear the nodes in the context */

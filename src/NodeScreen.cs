@@ -26,11 +26,11 @@ public class NodeScreen : RayGameObject
 		get { return (zoom - minZoom)/(maxZoom - minZoom); }
 		set
 		{
-			float val = (maxZoom - minZoom)*value + minZoom;
+			float newZoom = (maxZoom - minZoom)*value + minZoom;
 
 			// The background texture tiling shrinks as zoom grows, so the grid appears to scale
 			// with the nodes.
-			Vector2 newScale = scale*(defaultZoom/val);
+			Vector2 newScale = textureScale*(defaultZoom/newZoom);
 
 			renderer.material.mainTextureScale = newScale;
 			// The offset keeps the texture centred on the screen middle and shifted by the pan.
@@ -55,14 +55,13 @@ public class NodeScreen : RayGameObject
 
 				// Child positions are scaled by the ratio of new to old zoom, so nodes keep their
 				// places relative to the centre.
-				child.localPosition = Vector3.Scale(child.localPosition * (defaultZoom/zoom), Vector3.one * (val/defaultZoom));
+				child.localPosition = Vector3.Scale(child.localPosition * (defaultZoom/zoom), Vector3.one * (newZoom/defaultZoom));
 
-				Vector3 scale = new Vector3(val, val, 1.0f);
-				child.localScale = scale;
+				child.localScale = new Vector3(newZoom, newZoom, 1.0f);
 			}
 
 			// zoom is updated only after the loop, since the loop still needs the old value.
-			zoom = val;
+			zoom = newZoom;
 		}
 	}
 
@@ -84,7 +83,7 @@ public class NodeScreen : RayGameObject
 		ShowRemover = false;
 
 		// The base texture tiling is stored so zoom and pan can scale it.
-		scale = renderer.material.mainTextureScale;
+		textureScale = renderer.material.mainTextureScale;
 	}
 
 	public override void Start()
@@ -158,29 +157,26 @@ public class NodeScreen : RayGameObject
 				continue;
 			}
 			
-			Vector3 scale = new Vector3(zoom, zoom, 1.0f);
-			
-			child.localScale = scale;
+			child.localScale = new Vector3(zoom, zoom, 1.0f);
 		}
 	}
 
-	Vector2 scale = Vector2.one;
+	Vector2 textureScale = Vector2.one;
 
 	Vector3 centre = Vector3.zero;
 
 	bool Panning()
 	{
-		return GamePad.ClickHold && !GameManager.Instance.Paused && (selected || context.HasSelection);
+		return GamePad.ClickHold && !GameManager.Instance.Paused && (hovered || context.HasSelection);
 	}
 
 	void LateUpdate()
 	{
 		timer += Time.deltaTime;
 		timer = Mathf.Clamp01(timer);
-		float alpha = timer;
 		// The lerp factor grows with time, so the box eases in and reaches the target within one
 		// second.
-		aabb = Vector2.Lerp(aabb, target, alpha);
+		aabb = Vector2.Lerp(aabb, target, timer);
 
 		if(aabb == new Vector2(0.5f, 0.0f))
 		{
@@ -209,18 +205,18 @@ public class NodeScreen : RayGameObject
 		
 		positionLastFrame = transform.position;
 
-		if(selected || panning)
+		if(hovered || panning)
 		{
-			float val = Mathf.Clamp(zoom + Input.GetAxis("Mouse ScrollWheel")*zoomSpeed, minZoom, maxZoom);
-			if(val != zoom)
+			float newZoom = Mathf.Clamp(zoom + Input.GetAxis("Mouse ScrollWheel")*zoomSpeed, minZoom, maxZoom);
+			if(newZoom != zoom)
 			{
 				// The wheel step is converted back to 0..1, because the Zoom setter expects that
 				// range.
-				Zoom = (val - minZoom)/(maxZoom - minZoom);
+				Zoom = (newZoom - minZoom)/(maxZoom - minZoom);
 			}
 		}
 
-		if(selected || panning)
+		if(hovered || panning)
 		{
 			if(Panning())
 			{
@@ -228,11 +224,11 @@ public class NodeScreen : RayGameObject
 				{
 					panning = true;
 					
-					float plane_dist = Mathf.Infinity;
-					new Plane(transform.forward, transform.position).Raycast(MainCamera.Instance.ViewRay, out plane_dist);
+					float planeDistance = Mathf.Infinity;
+					new Plane(transform.forward, transform.position).Raycast(MainCamera.Instance.ViewRay, out planeDistance);
 					// The start point is taken where the view ray hits the screen plane, in local
 					// space.
-					offset = transform.InverseTransformPoint(MainCamera.Instance.ViewRay.GetPoint(plane_dist));
+					offset = transform.InverseTransformPoint(MainCamera.Instance.ViewRay.GetPoint(planeDistance));
 				}
 			}
 		}
@@ -244,15 +240,15 @@ public class NodeScreen : RayGameObject
 				panning = false;
 			}
 
-			float plane_dist = Mathf.Infinity;
-			new Plane(transform.forward, transform.position).Raycast(MainCamera.Instance.ViewRay, out plane_dist);
-			Vector3 position = transform.InverseTransformPoint(MainCamera.Instance.ViewRay.GetPoint(plane_dist));
+			float planeDistance = Mathf.Infinity;
+			new Plane(transform.forward, transform.position).Raycast(MainCamera.Instance.ViewRay, out planeDistance);
+			Vector3 position = transform.InverseTransformPoint(MainCamera.Instance.ViewRay.GetPoint(planeDistance));
 			
 			float diffX = position.x - offset.x;
 			float diffY = position.y - offset.y;
 			offset = position;
 			
-			Vector2 newScale = scale*(defaultZoom/zoom);
+			Vector2 newScale = textureScale*(defaultZoom/zoom);
 			
 			// Pan moves the texture by the pointer offset scaled by the current tiling, so the
 			// background follows the nodes.
@@ -282,7 +278,7 @@ public class NodeScreen : RayGameObject
 		Refresh();
 	}
 
-	bool selected = false;
+	bool hovered = false;
 	bool panning = false;
 
 	Vector3 offset = Vector3.zero;
@@ -290,13 +286,13 @@ public class NodeScreen : RayGameObject
 	public override void OnRayMouseOver()
 	{
 		// The screen counts as hovered only while the cursor is shown.
-		selected = MainCamera.Instance.ShowCursor;
+		hovered = MainCamera.Instance.ShowCursor;
 		MainCamera.Instance.CanPan = true;
 	}
 
 	public override void OnRayMouseExit()
 	{
-		selected = false;
+		hovered = false;
 		MainCamera.Instance.CanPan = false;
 	}
 }
