@@ -27,8 +27,8 @@ public class ClockNode : Node
     /// </summary>
     protected override object Impl()
     {
-        float timefloat = Time.time;
-        float frac = timefloat - Mathf.Floor(timefloat);
+        float time = Time.time;
+        float frac = time - Mathf.Floor(time);
         result = frac > 0.5f;
 
         return 0;

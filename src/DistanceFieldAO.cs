@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class DistanceFieldAO : MonoBehaviour 
 {
-    DynamicAO[] renderers = new DynamicAO[0];
+    DynamicAO[] dynamicAOs = new DynamicAO[0];
 
     /// <summary>
     /// Tied to the global shader LOD. Awake sets 999 (off) when there are fewer than 4 pixel
@@ -30,11 +30,11 @@ public class DistanceFieldAO : MonoBehaviour
     {
         if (Enabled)
         {
-            List<GameObject> renderList = new List<GameObject>(GameObject.FindGameObjectsWithTag("Platform"));
-            renderers = new DynamicAO[renderList.Count];
-            for (int i = 0; i < renderers.Length; i++)
+            List<GameObject> platforms = new List<GameObject>(GameObject.FindGameObjectsWithTag("Platform"));
+            dynamicAOs = new DynamicAO[platforms.Count];
+            for (int i = 0; i < dynamicAOs.Length; i++)
             {
-                renderers[i] = renderList[i].AddComponent<DynamicAO>();
+                dynamicAOs[i] = platforms[i].AddComponent<DynamicAO>();
             }
         }
 	}
@@ -46,9 +46,9 @@ public class DistanceFieldAO : MonoBehaviour
     {
         if (Enabled)
         {
-            foreach (var renderer in renderers)
+            foreach (var ao in dynamicAOs)
             {
-                renderer.UploadShaderInfo();
+                ao.UploadShaderInfo();
             }
         }
     }

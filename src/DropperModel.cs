@@ -18,8 +18,8 @@ public class DropperModel : ConnectorModel
 
 	public static List<DropperModel> Currents { get { return currents; } }
 
-	private int nodeIndex = 0;
-	public int Index { get { return nodeIndex; } set { nodeIndex = value; } }
+	private int inputIndex = 0;
+	public int Index { get { return inputIndex; } set { inputIndex = value; } }
 
 	public bool Show
 	{

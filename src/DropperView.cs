@@ -33,22 +33,22 @@ public class DropperView : ConnectorView<DropperModel, DropperController>
 
 		var hasTarget = Model.Target != null;
 
-		var pos1 = transform.position;
-		var pos2 = hasTarget ? Model.Target.transform.position : transform.position;
+		var start = transform.position;
+		var end = hasTarget ? Model.Target.transform.position : transform.position;
 
 		// The padlock is visible only for a linked, locked connection and while the timer is still
 		// running.
-		var lockVisibile = hasTarget ? lockTimer > 0f && Controller.ConnectionLocked : false;
+		var lockVisible = hasTarget ? lockTimer > 0f && Controller.ConnectionLocked : false;
 		lockTimer -= Time.deltaTime;
 		lockTimer = Mathf.Clamp01(lockTimer);
 
-		padlock.transform.position = lockVisibile ? (pos1 + pos2) * 0.5f : pos1;
+		padlock.transform.position = lockVisible ? (start + end) * 0.5f : start;
 		// Dividing by the dropper's x scale keeps the padlock the same world size whatever the
 		// dropper's scale.
 		padlock.transform.localScale = Vector3.one * (0.2f / transform.localScale.x) * 1.25f;
-		padlock.enabled = lockVisibile;
+		padlock.enabled = lockVisible;
 		padlock.renderer.SetMaterialColor(Model.Show ? Color.black : NodeUtils.GrayedOutColor);
 
-		createLine(pos1, pos2);
+		createLine(start, end);
 	}
 }

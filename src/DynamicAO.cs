@@ -61,10 +61,10 @@ public class DynamicAO: MonoBehaviour
                 }
 
                 // Slot names run from "00" to "15".
-                string prefix = i.ToString("D2");
+                string slot = i.ToString("D2");
 
-                renderer.material.SetVector("_Position" + prefix, new Vector4(position.x, position.y, position.z, 0));
-                renderer.material.SetVector("_Scale" + prefix, new Vector4(extent.x, extent.y, extent.z, 0));
+                renderer.material.SetVector("_Position" + slot, new Vector4(position.x, position.y, position.z, 0));
+                renderer.material.SetVector("_Scale" + slot, new Vector4(extent.x, extent.y, extent.z, 0));
                 i++;
             }
 

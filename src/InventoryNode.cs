@@ -24,8 +24,8 @@ public class InventoryNode : InventoryItem
 
 	private void Update()
 	{
-		var to = over ? initialScale * 1.05f : initialScale;
-		transform.localScale = Vector3.Lerp(transform.localScale, to, Time.deltaTime * 8f);
+		var targetScale = over ? initialScale * 1.05f : initialScale;
+		transform.localScale = Vector3.Lerp(transform.localScale, targetScale, Time.deltaTime * 8f);
 		renderer.enabled = over;
 		// over must be set again by OnMouse each frame; otherwise the item shrinks back and its
 		// highlight hides.
@@ -52,11 +52,11 @@ public class InventoryNode : InventoryItem
 			if (IDE.CurrentScreen)
 			{
 				AudioManager.Instance.interfaceClick.Play();
-				var go = IDE.CurrentScreen.CreateNewInstance(Prefab);
-				go.position = transform.position;
+				var node = IDE.CurrentScreen.CreateNewInstance(Prefab);
+				node.position = transform.position;
 				// Puts the new node on the item's spot but flattens it onto the screen plane at
 				// local z 0.
-				go.localPosition = new Vector3(go.localPosition.x, go.localPosition.y, 0f);
+				node.localPosition = new Vector3(node.localPosition.x, node.localPosition.y, 0f);
 			}
 		}
 	}

@@ -11,10 +11,10 @@ public class StretchObject : MonoBehaviour
 
     void FixedUpdate()
     {
-        // up swings between 0 and 1, so tgtScl.y runs from 20% to 100% of the initial height.
+        // up swings between 0 and 1, so targetScale.y runs from 20% to 100% of the initial height.
         float up = (Mathf.Sin(Time.time) + 1.0f) * 0.5f;
-        Vector3 tgtScl = initialScale;
-        tgtScl.y = up * 0.8f * initialScale.y + 0.2f * initialScale.y;
-        transform.localScale = tgtScl;
+        Vector3 targetScale = initialScale;
+        targetScale.y = up * 0.8f * initialScale.y + 0.2f * initialScale.y;
+        transform.localScale = targetScale;
     }
 }
