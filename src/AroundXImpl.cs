@@ -26,8 +26,7 @@ public class AroundXNode : Node
     /// </summary>
     protected override object Impl()
     {
-        float a = GetArg<float>(0);
-        result = Vector3.right * a;
+        result = Vector3.right * GetArg<float>(0);
         return 0;
     }
 }

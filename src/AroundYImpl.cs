@@ -26,8 +26,7 @@ public class AroundYNode : Node
     /// </summary>
     protected override object Impl()
     {
-        float a = GetArg<float>(0);
-        result = Vector3.up * a;
+        result = Vector3.up * GetArg<float>(0);
         return 0;
     }
 }

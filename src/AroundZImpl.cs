@@ -26,8 +26,7 @@ public class AroundZNode : Node
     /// </summary>
     protected override object Impl()
     {
-        float a = GetArg<float>(0);
-        result = Vector3.forward * a;
+        result = Vector3.forward * GetArg<float>(0);
         return 0;
     }
 }

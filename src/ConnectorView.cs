@@ -7,7 +7,7 @@ public class ConnectorView<K, T>: MonoBehaviour where K : MonoBehaviour where T 
     private K model;
     private T controller;
     private Transform screen;
-    private Renderer mesh;
+    private Renderer meshRenderer;
 
     public Transform Screen
     {
@@ -72,19 +72,19 @@ public class ConnectorView<K, T>: MonoBehaviour where K : MonoBehaviour where T 
         }
 
         // Requires a child named "mesh".
-        mesh = transform.FindChild("mesh").renderer;
+        meshRenderer = transform.FindChild("mesh").renderer;
         context = Screen.GetComponent<NodeScreen>();
 
         // Connectors on nodes created from a resource join the screen's render list at once.
         // Others keep material 1 until their node is placed.
         if (transform.parent.GetComponent<NodeModel>().ImplNode.CreatedFromResource)
         {
-            context.AddItem(mesh);
+            context.AddItem(meshRenderer);
             addedToRenderList = true;
         }
         else
         {
-            context.SetMaterial(mesh, 1, Vector2.one*10);
+            context.SetMaterial(meshRenderer, 1, Vector2.one*10);
         }
     }
 
@@ -94,14 +94,14 @@ public class ConnectorView<K, T>: MonoBehaviour where K : MonoBehaviour where T 
         // never added to the list.
         if (!transform.parent.GetComponent<NodeController>().Placed)
         {
-            context.SetMaterial(mesh, 1, Vector2.one*10);
+            context.SetMaterial(meshRenderer, 1, Vector2.one*10);
             return;
         }
 
         // The flag ensures AddItem runs only once per connector.
         if (!addedToRenderList)
         {
-            context.AddItem(mesh);
+            context.AddItem(meshRenderer);
             addedToRenderList = true;
         }
     }
@@ -116,7 +116,7 @@ public class ConnectorView<K, T>: MonoBehaviour where K : MonoBehaviour where T 
     /// </summary>
     void OnRenderObject()
     {
-        mesh.material.SetPass(0);
+        meshRenderer.material.SetPass(0);
         GL.Begin(GL.LINES);
         GL.Vertex3(lStart.x, lStart.y, lStart.z);
         GL.Vertex3(lEnd.x, lEnd.y, lEnd.z);

@@ -38,25 +38,25 @@ public class InventoryModel : RayGameObject
         set
         {
 			//for Item i, Transform in the already-existing GUIItems list:
-            foreach (Transform a in GUIItems)
+            foreach (Transform item in GUIItems)
 			//inactivate (turn off inspector visibility) for the Transform's corresponding gameobject
 			//in general terms, we intend to clear the existing GUIItems list anyways when we add or move within the window
 			//this also ensures that GUI inventory items don't get duplicated or render elsewhere
 			{
                 // Hiding the outgoing items first keeps the category list and a category's nodes
                 // from both showing once the list is swapped.
-                a.gameObject.SetActive(false);
+                item.gameObject.SetActive(false);
             }
 			//for Transform in the to-be-assigned value list
-            foreach (Transform category in value)
+            foreach (Transform item in value)
 			{
                 // Items are reset to the origin so the view's lerp brings them into their stacked
                 // places from the centre.
-                category.localPosition = Vector3.zero;
+                item.localPosition = Vector3.zero;
 				
 				//activate (turn ON inspector visibility) for this Transform's corresponding Gameobject. 
 				//ONLY the Transforms are set to be visible in the Window which we want to have readable to the player
-                category.gameObject.SetActive(true);
+                item.gameObject.SetActive(true);
             }
             // Starting the pad cursor at the middle keeps it on the item the view stacks at the
             // centre, e.g. 5 items put it at index 2.
@@ -155,13 +155,13 @@ public class InventoryModel : RayGameObject
         textObject.AddComponent<MeshRenderer>();
         textObject.renderer.material = Resources.Load("inv_font_mat") as Material;
         NodeUtils.SetNodeMaterial(textObject.renderer, buttonTransform, 2);
-        TextMesh i = textObject.AddComponent<TextMesh>();
-        i.richText = true;
-        i.characterSize = 0.1f;
-        i.anchor = TextAnchor.UpperRight;
-        i.alignment = TextAlignment.Right;
-        i.fontSize = 36;
-        i.font = Resources.Load("helvetica_reg") as Font;
+        TextMesh textMesh = textObject.AddComponent<TextMesh>();
+        textMesh.richText = true;
+        textMesh.characterSize = 0.1f;
+        textMesh.anchor = TextAnchor.UpperRight;
+        textMesh.alignment = TextAlignment.Right;
+        textMesh.fontSize = 36;
+        textMesh.font = Resources.Load("helvetica_reg") as Font;
 
         // Items start inactive and are only shown when the Items setter puts them in view.
         button.SetActive(false);
@@ -199,13 +199,13 @@ public class InventoryModel : RayGameObject
         textObject.AddComponent<MeshRenderer>();
         textObject.renderer.material = Resources.Load("inv_font_mat") as Material;
         NodeUtils.SetNodeMaterial(textObject.renderer, buttonTransform, 2);
-        TextMesh i = textObject.AddComponent<TextMesh>();
-        i.richText = true;
-        i.characterSize = 0.1f;
-        i.anchor = TextAnchor.UpperLeft;
-        i.alignment = TextAlignment.Right;
-        i.fontSize = 36;
-        i.font = Resources.Load("helvetica_reg") as Font;
+        TextMesh textMesh = textObject.AddComponent<TextMesh>();
+        textMesh.richText = true;
+        textMesh.characterSize = 0.1f;
+        textMesh.anchor = TextAnchor.UpperLeft;
+        textMesh.alignment = TextAlignment.Right;
+        textMesh.fontSize = 36;
+        textMesh.font = Resources.Load("helvetica_reg") as Font;
 
         return buttonTransform;
     }
@@ -229,16 +229,16 @@ public class InventoryModel : RayGameObject
 		
 		//if we did not find a category you were looking for in the transform, then call the create item function
 	    //and do that cute little sequence that turns it into a function category, complete with assigning our category title and assorted structures
-        Transform cat2 = CreateItem(transform);
+        Transform newCategory = CreateItem(transform);
         // A new category goes to the end of the list, so categories appear in the order they are
         // first met.
-        cat2.FindChild("Text").GetComponent<TextMesh>().text = category.ToUpper();
-        cat2.gameObject.AddComponent<InventoryCategory>();
+        newCategory.FindChild("Text").GetComponent<TextMesh>().text = category.ToUpper();
+        newCategory.gameObject.AddComponent<InventoryCategory>();
 		
 		//add that bad boy into the list, but, SIGH, we have to also return it at the end. to produce the effect of grabbing and storing things.
-        categories.Add(cat2);
+        categories.Add(newCategory);
 	
-        return cat2;
+        return newCategory;
     }
 
 	
@@ -246,10 +246,10 @@ public class InventoryModel : RayGameObject
     public void AddNode(Transform prefab)
     {
 		//set up item properly into a node item
-        Transform displayObect = CreateItem(transform);
-        displayObect.FindChild("Text").GetComponent<TextMesh>().text = 
+        Transform displayObject = CreateItem(transform);
+        displayObject.FindChild("Text").GetComponent<TextMesh>().text = 
 		prefab.name.Substring(4).ToUpper();
-        InventoryNode item = displayObect.gameObject.AddComponent<InventoryNode>();
+        InventoryNode item = displayObject.gameObject.AddComponent<InventoryNode>();
 
 		//give it the prefab directly
         item.Prefab = prefab;
@@ -263,7 +263,7 @@ public class InventoryModel : RayGameObject
 
         // The node's item goes into its category's list, not into GUIItems, so it only shows once
         // that category is opened.
-        category.GetComponent<InventoryCategory>().Items.Add(displayObect);
+        category.GetComponent<InventoryCategory>().Items.Add(displayObject);
     }
 
     void Awake()
@@ -404,7 +404,7 @@ public class InventoryModel : RayGameObject
             {
 				// This stays true unless one of the listed mouse, pad or navigation keys went down
 				// this frame.
-				bool flag = true;
+				bool otherKeyPressed = true;
                 foreach (KeyCode key in new KeyCode[] 
                 {
                   KeyCode.Mouse0, KeyCode.Mouse1, KeyCode.Mouse2,
@@ -414,12 +414,12 @@ public class InventoryModel : RayGameObject
                 {
                     if (Input.GetKeyDown(key))
                     {
-                        flag = false;
+                        otherKeyPressed = false;
                     }
                 }
 				
 				//if you're not pressing any of those buttons
-                if (flag)
+                if (otherKeyPressed)
                 {
 					//... reset the button scales and leave the screen
                     back.localScale = initialBackScale;

@@ -238,19 +238,18 @@ public class NodeController : RayGameObject
     /// </summary>
     bool Overlap(Vector3 position, Vector3 size)
     {
-        Vector3 locPos1 = transform.parent.localPosition;
-        Vector3 locPos2 = position;
+        Vector3 ownPosition = transform.parent.localPosition;
 
         //Połowa wymiarów
-        Vector3 lScale1 = Vector3.Scale(transform.parent.localScale, transform.localScale) * 0.5f;
-        Vector3 lScale2 = size * 0.5f;
+        Vector3 ownHalfSize = Vector3.Scale(transform.parent.localScale, transform.localScale) * 0.5f;
+        Vector3 halfSize = size * 0.5f;
 
         if
         (
-            locPos1.x + lScale1.x > locPos2.x - lScale2.x &&
-            locPos1.x - lScale1.x < locPos2.x + lScale2.x &&
-            locPos1.y + lScale1.y > locPos2.y - lScale2.y &&
-            locPos1.y - lScale1.y < locPos2.y + lScale2.y
+            ownPosition.x + ownHalfSize.x > position.x - halfSize.x &&
+            ownPosition.x - ownHalfSize.x < position.x + halfSize.x &&
+            ownPosition.y + ownHalfSize.y > position.y - halfSize.y &&
+            ownPosition.y - ownHalfSize.y < position.y + halfSize.y
         )
         {
             return true;

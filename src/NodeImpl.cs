@@ -108,8 +108,7 @@ public abstract class NodeImpl : MonoBehaviour
             Model.Input = new DropperModel[inputConnectors.Length];
             Transform[] inputs = new Transform[inputConnectors.Length];
 
-            //gap h
-            float gh = 1.0f / (inputConnectors.Length + 1);
+            float gapHeight = 1.0f / (inputConnectors.Length + 1);
 
             for (int i = 0; i < inputConnectors.Length; ++i)
             {
@@ -123,7 +122,7 @@ public abstract class NodeImpl : MonoBehaviour
                 // Puts the input just outside the left edge by half a connector width: -0.5 -
                 // 0.125 = -0.625.
                 float x = -0.5f - connectorScale.x * 0.5f;
-                float y = 0.5f - gh * i - gh;
+                float y = 0.5f - gapHeight * i - gapHeight;
                 
                 DropperController dropper = inputConn.SafeGetComponent<DropperController>();
 
@@ -136,7 +135,7 @@ public abstract class NodeImpl : MonoBehaviour
                 inputConnModel.Index = i;
                 Model.Input[i] = inputConnModel;
 
-                inputConn.transform.localPosition = new Vector3(x, y * 1.5f, 0.0f);
+                inputConn.localPosition = new Vector3(x, y * 1.5f, 0.0f);
             }
             // inputs holds only nulls here; its length sizes Model.Inputs and the script node's
             // input array.
@@ -154,7 +153,7 @@ public abstract class NodeImpl : MonoBehaviour
         //create output
         Transform outputConn = Factory.CreateOutConnector(outputConnector.ToString(), "none");
         outputConn.parent = instNode;
-        outputConn.transform.localEulerAngles = Vector3.zero;
+        outputConn.localEulerAngles = Vector3.zero;
 
         outputConn.SafeGetComponent<DraggerView>().Screen = Screen;
 
@@ -168,7 +167,7 @@ public abstract class NodeImpl : MonoBehaviour
         //model set
         output.GUINode = Model;
 
-        outputConn.transform.localPosition = new Vector3(xPosition, yPosition, 0.0f);
+        outputConn.localPosition = new Vector3(xPosition, yPosition, 0.0f);
         
         Model.Output = output;
     }
@@ -177,7 +176,7 @@ public abstract class NodeImpl : MonoBehaviour
     {
         Transform tr = Instantiate(prefab, pos, rot) as Transform;
         tr.parent = parent;
-        tr.transform.localEulerAngles = Vector3.zero;
+        tr.localEulerAngles = Vector3.zero;
 
         return tr;
     }

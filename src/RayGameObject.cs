@@ -68,9 +68,9 @@ public class RayGameObject : MonoBehaviour
 		// exit event.
 		foreach (var kvp in objects)
 		{
-			var wasSelected = kvp.Key == hitId;
+			var wasHit = kvp.Key == hitId;
 			var rayOb = kvp.Value.GetComponent<RayGameObject>();
-			rayOb.Process(wasSelected);
+			rayOb.Process(wasHit);
 		}
 	}
 
