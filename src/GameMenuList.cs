@@ -105,8 +105,8 @@ public class GameMenuList
 
             // Requires a "MenuItem" prefab in Resources with "Text" and "Quad" children, plus a
             // scene object named "Menu".
-            Transform mi = ((GameObject)Resources.Load("MenuItem")).transform; // get prefab
-            transform = GameObject.Instantiate(mi, Vector3.zero, Quaternion.identity) as Transform;
+            Transform prefab = ((GameObject)Resources.Load("MenuItem")).transform; // get prefab
+            transform = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity) as Transform;
             transform.name = IsLabel ? "Label" : "Button";
             transform.parent = GameObject.Find("Menu").transform;
             transform.localScale = Vector3.one * Height;
@@ -142,8 +142,8 @@ public class GameMenuList
             this.getVal = getVal;
 
             // prefab
-            Transform ms = ((GameObject)Resources.Load("MenuSlider")).transform; // get prefab
-            transform = GameObject.Instantiate(ms, Vector3.zero, Quaternion.identity) as Transform;
+            Transform prefab = ((GameObject)Resources.Load("MenuSlider")).transform; // get prefab
+            transform = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity) as Transform;
             transform.name = "Slider";
             transform.parent = GameObject.Find("Menu").transform;
             transform.localScale = Vector3.one * Height;
@@ -204,8 +204,8 @@ public class GameMenuList
             Color textCol = Color.white;
             // When 'other' is given, it is the knob; it takes the text colour, and hovering over
             // the knob also highlights the track.
-            bool bgCol2 = other != null ? other.collider == hitCollider : false;
-            if (bg.collider == hitCollider || bgCol2)
+            bool otherHovered = other != null ? other.collider == hitCollider : false;
+            if (bg.collider == hitCollider || otherHovered)
             {
                 bgCol = Color.white;
                 textCol = Color.black;
@@ -262,8 +262,8 @@ public class GameMenuList
                     // value between 0 and 1.
                     slider.transform.localPosition = new Vector3(newX, 0, -0.01f);
 
-                    float val = GetT(newX - sldBg.transform.localPosition.x, -sldBg.transform.localScale.x * 0.45f, sldBg.transform.localScale.x * 0.45f);
-                    setVal(val);
+                    float newValue = GetT(newX - sldBg.transform.localPosition.x, -sldBg.transform.localScale.x * 0.45f, sldBg.transform.localScale.x * 0.45f);
+                    setVal(newValue);
                 }
                 else
                 {

@@ -27,9 +27,7 @@ public class NodeModel : MonoBehaviour
 				}
 
 				// A value that prints as "null" is shown as empty.
-				string result = value == "null" ? string.Empty : value; 
-				value = result;
-				return result; 
+				return value == "null" ? string.Empty : value;
 			}
 		}
 
@@ -92,7 +90,7 @@ public class NodeModel : MonoBehaviour
 			return (name + "\n" + valstr + "\n" + Shrink("<i>" + type + "</i>")).ToUpper();
 		}
 
-		public void ConvertTo(DisplayText other)
+		public void CopyFrom(DisplayText other)
 		{
 			name = other.name;
 			type = other.type;
@@ -176,7 +174,7 @@ public class NodeModel : MonoBehaviour
 		// The shown text is swapped only once the change timer has run down to zero.
 		if(changeTimer == 0f)
 		{
-			displayText.ConvertTo(targetText);
+			displayText.CopyFrom(targetText);
 		}
 		changeTimer -= Time.deltaTime;
 		// Clamped so the timer never goes below zero and the swap check can match exactly.
@@ -205,7 +203,7 @@ public class NodeModel : MonoBehaviour
 		if(text.IsNotEqualTo(targetText))
 		{
 			changeTimer = changeTime;
-			targetText.ConvertTo(text);
+			targetText.CopyFrom(text);
 		}
 	}
 
@@ -221,7 +219,7 @@ public class NodeModel : MonoBehaviour
 		if(text.IsNotEqualTo(targetText))
 		{
 			changeTimer = changeTime;
-			targetText.ConvertTo(text);
+			targetText.CopyFrom(text);
 		}
 	}
 }

@@ -35,7 +35,7 @@ public class ProgrammableObject : RayGameObject
     bool visibleLastFrame = false;
     bool inRange = false;
 
-    float id;
+    float glitchSeed;
 
     public string Program
     {
@@ -143,7 +143,7 @@ public class ProgrammableObject : RayGameObject
         base.Start();
 
         // A per-object seed, so each object's Perlin glitch runs out of step with the others.
-        id = Random.Range(-1.0f, 1.0f);
+        glitchSeed = Random.Range(-1.0f, 1.0f);
 
         if (Objects.Count > 0)
         {
@@ -221,7 +221,7 @@ public class ProgrammableObject : RayGameObject
         if (!ScreenManager.AnyActive())
         {
             // Noise below 0.75 is shown as 0, so glitches appear only in short bursts.
-            float curNoise = Mathf.PerlinNoise(id * 10.0f, Time.time * 6.0f);
+            float curNoise = Mathf.PerlinNoise(glitchSeed * 10.0f, Time.time * 6.0f);
             renderer.material.SetFloat("_Noise", curNoise > 0.75f ? curNoise : 0.0f);
         }
     }
@@ -236,10 +236,10 @@ public class ProgrammableObject : RayGameObject
     /// </summary>
     void Glitch()
     {
-        float hack = Mathf.PerlinNoise(id * 10.0f, Time.time * 6.0f);
-        hack = hack < 0.75f ? 0.0f : hack;
+        float noise = Mathf.PerlinNoise(glitchSeed * 10.0f, Time.time * 6.0f);
+        noise = noise < 0.75f ? 0.0f : noise;
 
-        float value = ScreenManager.AnyActive() ? 0.0f : Mathf.Max(0, hack);
+        float value = ScreenManager.AnyActive() ? 0.0f : Mathf.Max(0, noise);
 
         lastMagnitude = magnitudeOfGlitch;
         magnitudeOfGlitch = Mathf.Lerp(magnitudeOfGlitch, value, 0.5f);
@@ -324,26 +324,26 @@ public class ProgrammableObject : RayGameObject
         }
         magnitudeOffset = Mathf.Lerp(magnitudeOffset, 0.0f, 0.2f);
 
-        Color originColor = renderer.material.color;
+        Color color = renderer.material.color;
         // Holds the current alpha, which moves 20% per execution toward 0.25 for triggers and 1
         // otherwise.
-        float targetAlpha = originColor.a;
+        float currentAlpha = color.a;
         Color targetColor = Active ? originalColor : GameColors.White;
-        originColor = Color.Lerp(originColor, targetColor, 0.2f);
-        originColor.a = Mathf.Lerp(targetAlpha, collider.isTrigger ? 0.25f : 1.0f, 0.2f);
+        color = Color.Lerp(color, targetColor, 0.2f);
+        color.a = Mathf.Lerp(currentAlpha, collider.isTrigger ? 0.25f : 1.0f, 0.2f);
 
         // Alpha below 0.95 uses the alpha material. The color is set after any swap, so the new
         // material gets the blended color.
-        int newMatId = originColor.a < 0.95f ? 1 : 0;
+        int newMatId = color.a < 0.95f ? 1 : 0;
         if (matId != newMatId)
         {
             matId = newMatId;
             renderer.material = mats[newMatId];
         }
 
-        if (renderer.material.color != originColor)
+        if (renderer.material.color != color)
         {
-            renderer.material.color = originColor;
+            renderer.material.color = color;
         }
     }
 

@@ -11,16 +11,16 @@ public class PulseImpl : NodeImpl
 }
 public class PulseNode : Script.Node
 {
-    private float delay;
+    private float elapsed;
     public PulseNode() { name = "pulse"; }
     protected override object Impl()
     {
         result = 0f;
         // Adds one fixed time step per run. Outputs 1 once a second has built up, then starts
         // counting again.
-        delay += Time.fixedDeltaTime;
-        if (delay >= 1.0f) {
-            delay = 0.0f;
+        elapsed += Time.fixedDeltaTime;
+        if (elapsed >= 1.0f) {
+            elapsed = 0.0f;
             result = 1.0f;
         }
         return 0;

@@ -33,7 +33,6 @@ public class SparseVoxelGridAO: ImageEffectBase
         if (!loaded)
         {
 			float sizePerVoxel = Mathf.Sqrt(2);
-			string log="";
 			Collider[] colls = Physics.OverlapSphere (Vector3.zero, sizePerVoxel * 128f);
             RenderTexture.active = voxelTex;
             dataMat.SetPass(0);
@@ -49,14 +48,14 @@ public class SparseVoxelGridAO: ImageEffectBase
 				int y = ((i / voxelTex.width) % voxelTex.width ) ;
 				int z = ((i / voxelTex.width) / voxelTex.width) ;
 
-				var x1 = (float)x / (float)voxelTex.width;
-				var x2 = (x + 1f) / (float)voxelTex.width;
+				var x1 = (float)x / voxelTex.width;
+				var x2 = (x + 1f) / voxelTex.width;
 				var y1 = ((float)y / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
 				var y2 = ((y+1f) / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
 
 				// Cell (x, y, z) sits at world 2*(x, y, z) - 64. That covers -64..62 in steps of 2
 				// on each axis.
-				Vector3 pos = new Vector3(x,y,z)*2f-new Vector3(1,1,1)*((float)voxelTex.width);
+				Vector3 pos = new Vector3(x,y,z)*2f-new Vector3(1,1,1)*voxelTex.width;
 
                 // Cells with no colliders in range keep this large value.
                 var distance = 100000f;
