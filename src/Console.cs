@@ -73,7 +73,7 @@ public class Console : MonoBehaviour
             string inputString = Input.inputString;
 
             if (inputString.Length > 0)
-                mCursorTime = 0; // if user types, restart timer for fade, etc
+                mCursorTime = 0; // typing restarts the cursor blink
 
             for (int i = 0; i < inputString.Length; ++i)
             {                

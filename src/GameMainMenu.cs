@@ -70,7 +70,7 @@ public class GameMainMenu : MonoBehaviour
         version.text = "ALPHA " + GameSettings.Version;
 
         // items
-        Func<string, Transform> getItem = new Func<string, Transform>(id => transform.FindChild("Alignment/" + id));
+        Func<string, Transform> getItem = id => transform.FindChild("Alignment/" + id);
 
         items = new Item[]
         {
@@ -85,7 +85,7 @@ public class GameMainMenu : MonoBehaviour
             new Item(getItem("Credits/Back"), () => { getItem("Items").gameObject.SetActive(true); getItem("Credits").gameObject.SetActive(false); }, true),
 
             // options
-            new Item(getItem("Options/Rift"), () => { GameSave.Rift.Value = GameSave.Rift.Value == 0 ? 1 : 0; TextMesh text = getItem("Options/Rift").GetComponent<TextMesh>(); text.text = "OCULUS RIFT " + (GameSave.Rift.Value == 0 ? "OFF" : "ON"); }, true),
+            new Item(getItem("Options/Rift"), () => { GameSave.Rift.Value = GameSave.Rift.Value == 0 ? 1 : 0; getItem("Options/Rift").GetComponent<TextMesh>().text = "OCULUS RIFT " + (GameSave.Rift.Value == 0 ? "OFF" : "ON"); }, true),
             new Item(getItem("Options/Back"), () => { getItem("Items").gameObject.SetActive(true); getItem("Options").gameObject.SetActive(false); }, true),
         };
 

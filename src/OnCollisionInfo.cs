@@ -4,11 +4,11 @@ public class OnCollisionInfo : MonoBehaviour {
 	/// <summary>
 	/// Contact flags and the force value last this many seconds after the last event.
 	/// </summary>
-	const float time = 0.125f;
+	const float holdTime = 0.125f;
 
 	Transform otherObject;
-	float has = 0;
-	float force = 0;
+	float contactTimer = 0;
+	float forceTimer = 0;
 	
 	public Transform What {
 		get { return otherObject; }
@@ -20,7 +20,7 @@ public class OnCollisionInfo : MonoBehaviour {
 	}
 	
 	public bool Has {
-		get { return has > 0; }
+		get { return contactTimer > 0; }
 	}
 
 	public float Force {
@@ -33,17 +33,17 @@ public class OnCollisionInfo : MonoBehaviour {
 	/// the count, and keeps Force until its timer reaches zero.
 	/// </summary>
 	public void Reset() {
-		has -= Time.fixedDeltaTime;
-		has = Mathf.Clamp01(has);
+		contactTimer -= Time.fixedDeltaTime;
+		contactTimer = Mathf.Clamp01(contactTimer);
 		
-		force -= Time.fixedDeltaTime;
-		force = Mathf.Clamp01(force);
+		forceTimer -= Time.fixedDeltaTime;
+		forceTimer = Mathf.Clamp01(forceTimer);
 		
 		otherObject = null;
 		
 		Count = 0;
 		
-		if (force == 0) {
+		if (forceTimer == 0) {
 			Force = 0;
 		}
 	}
@@ -61,7 +61,7 @@ public class OnCollisionInfo : MonoBehaviour {
 		// Only the object named Player or anything tagged Programmable counts as contact.
 		if (collider.name == "Player" || collider.tag == "Programmable") {
 			otherObject = collider.transform;
-			has = time;
+			contactTimer = holdTime;
 		}
 	}
 
@@ -77,7 +77,7 @@ public class OnCollisionInfo : MonoBehaviour {
 		SetOther(other.collider);
 		
 		Force = GetForce(other);
-		force = time;
+		forceTimer = holdTime;
 		
 		Count++;
 	}

@@ -269,7 +269,7 @@ public class PlayerMovement : MonoBehaviour
     public bool isGrounded()
     {
         float bias = 0.025f;
-        float roundingOffset = bias * 2;
+        float rayLength = bias * 2;
 
         // Rays start just above the capsule bottom and reach 0.05 units, so only near-touching
         // ground counts; the four offset rays catch ledges the centre ray misses.
@@ -285,7 +285,7 @@ public class PlayerMovement : MonoBehaviour
         for (int i = 0; i < rayPositions.Length; i++)
         {
             RaycastHit hit;
-            if (Physics.Raycast(rayPositions[i], -transform.up, out hit, roundingOffset))
+            if (Physics.Raycast(rayPositions[i], -transform.up, out hit, rayLength))
             {
                 if (!hit.collider.isTrigger)
                     return true;

@@ -27,7 +27,7 @@ public class Portal : MonoBehaviour
         {
             other.Ins.Remove(this);
             other = value;
-            view = other.View;
+            otherView = other.View;
             other.Ins.Add(this);
         }
     }
@@ -54,7 +54,7 @@ public class Portal : MonoBehaviour
             {
                 if (p.Value.Active)
                 {
-                    return p.Value.view;
+                    return p.Value.otherView;
                 }
             }
             return null;
@@ -82,7 +82,7 @@ public class Portal : MonoBehaviour
         }
     }
 
-    Transform view;
+    Transform otherView;
 
     public bool isSavePoint = true;
 
@@ -205,12 +205,12 @@ public class Portal : MonoBehaviour
         }
         // This portal drives the partner's View, and it registers in the partner's Ins so the
         // partner shows that View while this portal is Active.
-        view = other.View;
+        otherView = other.View;
 
         other.Ins.Add(this);
     }
 
-    const float lerpRate = 0.08f;
+    const float imageInterval = 0.08f;
 
     void FixedUpdate()
     {
@@ -262,8 +262,7 @@ public class Portal : MonoBehaviour
             cutOff = Random.Range(0.5f, 1.0f);
             renderer.material.SetFloat("_CutOff", cutOff);
 
-            float itvl = lerpRate;
-            int idx = (int)(Time.time / itvl) % imgs.Length;
+            int idx = (int)(Time.time / imageInterval) % imgs.Length;
             renderer.material.mainTexture = imgs[idx];
         }
         else
@@ -297,8 +296,8 @@ public class Portal : MonoBehaviour
             // account for difference in player height
             camPos.y = other.transform.position.y - playerRelativePosition.y;
 
-            view.position = camPos;
-            view.rotation = Quaternion.Euler(playerRelativeRotation);
+            otherView.position = camPos;
+            otherView.rotation = Quaternion.Euler(playerRelativeRotation);
         }
 
         Cull();

@@ -36,14 +36,14 @@ public class TranslateObjectNode : Script.Node
 
 				// The offset is made valid and clamped to a length of 100000 before use, so a huge
 				// input cannot throw the object arbitrarily far.
-				Vector3 val = GetArg<Vector3>(2).MakeValid(100000f);
+				Vector3 offset = GetArg<Vector3>(2).MakeValid(100000f);
 				
-				val = Vector3.ClampMagnitude(val, 100000f);
+				offset = Vector3.ClampMagnitude(offset, 100000f);
 
 
 				// Position is set relative to the initial position, so the same input always gives
 				// the same place.
-				values.TargetPosition = values.InitialPosition + val;
+				values.TargetPosition = values.InitialPosition + offset;
 			}
 		}
 		result = target;

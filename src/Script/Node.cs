@@ -57,9 +57,9 @@ namespace Script
         {
             // Falls back to defaultVal when the input slot is empty or has no value. A value of
             // another type makes the cast throw.
-            var cond = InputNodes[id] != null && InputNodes[id].HasValue;
+            var hasArg = InputNodes[id] != null && InputNodes[id].HasValue;
 
-            return cond ? (T)InputNodes[id].Value : defaultVal;
+            return hasArg ? (T)InputNodes[id].Value : defaultVal;
         }
 
         public void Run()
