@@ -62,12 +62,12 @@ public class ProgrammableBullet : MonoBehaviour
                 values.HitByRaycast = false;
             }
 
-            Color originColor = renderer.material.color;
-            originColor.a = Mathf.Lerp(originColor.a, collider.isTrigger ? 0.25f : 1.0f, 0.2f);
+            Color color = renderer.material.color;
+            color.a = Mathf.Lerp(color.a, collider.isTrigger ? 0.25f : 1.0f, 0.2f);
 
-            if (renderer.material.color != originColor)
+            if (renderer.material.color != color)
             {
-                renderer.material.color = originColor;
+                renderer.material.color = color;
             }
         }
     }

@@ -50,12 +50,12 @@ public class SparseVoxelGridAO: ImageEffectBase
 
 				var x1 = (float)x / voxelTex.width;
 				var x2 = (x + 1f) / voxelTex.width;
-				var y1 = ((float)y / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
-				var y2 = ((y+1f) / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height); ;
+				var y1 = ((float)y / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height);
+				var y2 = ((y+1f) / voxelTex.height) + z * ((float)voxelTex.width/voxelTex.height);
 
 				// Cell (x, y, z) sits at world 2*(x, y, z) - 64. That covers -64..62 in steps of 2
 				// on each axis.
-				Vector3 pos = new Vector3(x,y,z)*2f-new Vector3(1,1,1)*voxelTex.width;
+				Vector3 pos = new Vector3(x,y,z)*voxelDim-new Vector3(1,1,1)*voxelTex.width;
 
                 // Cells with no colliders in range keep this large value.
                 var distance = 100000f;
@@ -72,7 +72,7 @@ public class SparseVoxelGridAO: ImageEffectBase
 					distance = Mathf.Min(distance, cubeDist );
 				}
 
-                var p1 = new Vector3(x1, y1, distance); ;
+                var p1 = new Vector3(x1, y1, distance);
 
                 GL.Color(new Vector4(x1, y1, 0, 1));
                 GL.Vertex3(p1.x, p1.y, p1.z);
