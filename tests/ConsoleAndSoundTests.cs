@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 16 to 19: the on-screen console, the dynamic soundtrack, the sounds and the rendering
+/// The on-screen console, the dynamic soundtrack, the sounds and the rendering
 /// helpers, in a running level.
 /// </summary>
 public class ConsoleAndSoundTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The node editor (jobs 3 to 5): opening a program, browsing the inventory and editing the graph,
+/// The node editor: opening a program, browsing the inventory and editing the graph,
 /// through the view ray, the mouse and the keys, as a player does it.
 /// </summary>
 public class EditorTests
@@ -273,7 +273,7 @@ public class EditorTests
 		TestGame.NoScriptErrors();
 	}
 
-	// Issue 6: negative values were shown unrounded (-0.63... instead of -0.6). An object's name
+	// Negative values were shown unrounded (-0.63... instead of -0.6). An object's name
 	// with parentheses, such as Unity gives a copy, was taken for a vector, and one with a dot for a
 	// number.
 	[Fact]

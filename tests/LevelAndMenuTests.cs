@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 to 15: portals, the level registry, the main menu and the pause menu.
+/// Portals, the level registry, the main menu and the pause menu.
 /// </summary>
 public class LevelAndMenuTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The programmable gun, the player's walk, jump, look and respawns, and spawning (jobs 8, 10, 11).
+/// The programmable gun, the player's walk, jump, look and respawns, and spawning.
 /// </summary>
 public class PlayerTests
 {
@@ -202,7 +202,7 @@ public class PlayerTests
 		TestGame.NoScriptErrors();
 	}
 
-	// Issue 6: walked off the floor's edge (z = -20), the player falls and comes back at the
+	// Walked off the floor's edge (z = -20), the player falls and comes back at the
 	// last safe ground, by the edge, not at the origin.
 	[Fact]
 	public void FallsOffAndComesBackAtTheLastSafeGround()

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 (save and load programs), 7 (programmable objects) and 9 (created objects).
+/// Saving and loading programs, programmable objects and created objects.
 /// </summary>
 public class ProgramObjectTests
 {
@@ -37,7 +37,7 @@ public class ProgramObjectTests
 		return node.Model.Inputs.Select(i => i == null ? "-" : i.GetComponent<NodeModel>().ImplNode.name).ToArray();
 	}
 
-	// Job 6: a program file is rebuilt node for node, and Save writes the same lines back.
+	// A program file is rebuilt node for node, and Save writes the same lines back.
 	[Fact]
 	public void LoadRebuildsAProgramAndSaveWritesItBack()
 	{
@@ -78,7 +78,7 @@ public class ProgramObjectTests
 		TestGame.NoScriptErrors();
 	}
 
-	// Job 6: Load of a missing program saves an empty one; ReloadProgram drops edits to the open
+	// Load of a missing program saves an empty one; ReloadProgram drops edits to the open
 	// screen.
 	[Fact]
 	public void AMissingProgramIsCreatedAndReloadProgramRestoresTheOpenScreen()
@@ -123,7 +123,6 @@ public class ProgramObjectTests
 			"6,Tra_ScaleObject,0,0,0,0,5,3,");
 	}
 
-	// Job 7
 	[Fact]
 	public void ApplyProgramRunsItAndRemoveProgramRestoresTheObject()
 	{
@@ -161,7 +160,7 @@ public class ProgramObjectTests
 		TestGame.NoScriptErrors();
 	}
 
-	// Job 7: a program runs only while the player is within 100 units; the object glitches only
+	// A program runs only while the player is within 100 units; the object glitches only
 	// while seen from within that range.
 	[Fact]
 	public void ProgramsRunNearThePlayerAndObjectsGlitchWhileSeen()
@@ -210,7 +209,7 @@ public class ProgramObjectTests
 		TestGame.NoScriptErrors();
 	}
 
-	// Job 9: the copy follows the values its program writes; once finished it stays 5 s, shrinks
+	// The copy follows the values its program writes; once finished it stays 5 s, shrinks
 	// and is destroyed.
 	[Fact]
 	public void CreateObjectCopiesAnObjectThatFollowsItsProgramAndShrinksAwayAfterFinish()
